@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CommonAction : MonoBehaviour {
+
+	public CommonAction() {}
+
+	public void DoAction (string action) {
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class PlayerNameScript : MonoBehaviour {
+	
+	public PlayerNameScript() {}
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	public void SetPlayerName(string name)
+	{
+		// Needs a TextMesh on the same object.
+		gameObject.GetComponent<TextMesh>().text = name;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
