@@ -680,6 +680,16 @@ public class BowlingScript : BaseBowlingScript
 	{
 		needCreateBall = true;
 	}
+
+	public override void EndThrow ()
+	{
+		CanCreateNewBall ();
+	}
+
+	public override Manager GetManager ()
+	{
+		return manager;
+	}
 	
 	
 	private int frameNumber;
