@@ -43,7 +43,7 @@ public class MainScreenScript : ObjWithButtons {
 	}	
 	
 	public void ObjectTouched (string name){
-		
+		Application.LoadLevel(name);
 	}
 	
 	void Update ()

@@ -151,12 +151,26 @@ namespace UnityEngine
 
 		public static IList<string> GuiTexts { get { return GUI.lastTexts; } }
 
+		// On screen for some active camera, and not scaled down to nothing.
+		static bool Visible (Transform t)
+		{
+			if (t.lossyScale.x == 0)
+				return false;
+			foreach (Behaviour b in Engine.behaviours)
+				if (b is Camera && b.enabledValue && b.go.activeInHierarchy) {
+					Vector3 p = ((Camera)b).WorldToScreenPoint (t.position);
+					if (p.z >= 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height)
+						return true;
+				}
+			return false;
+		}
+
 		public static string Show ()
 		{
 			var sb = new StringBuilder ();
 			sb.AppendLine ("scene: " + Application.loadedLevelName);
 			foreach (Behaviour b in Engine.behaviours)
-				if (b is UILabel && b.enabledValue && b.go.activeInHierarchy && ((UILabel)b).text.Trim ().Length > 0)
+				if (b is UILabel && b.enabledValue && b.go.activeInHierarchy && ((UILabel)b).text.Trim ().Length > 0 && Visible (b.transform))
 					sb.AppendLine ("  " + PathOf (b.transform) + " = " + ((UILabel)b).text.Replace ("\n", " "));
 			if (GUI.lastTexts.Count > 0)
 				sb.AppendLine ("gui: " + string.Join (" | ", GUI.lastTexts).Replace ("\n", " "));
