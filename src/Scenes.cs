@@ -129,14 +129,22 @@ public static class Scenes
 			GameObject go = Obj (name, parent.position, parent);
 			if (name.EndsWith ("Input") || name.EndsWith ("Group"))
 				go.AddComponent<UILabel> ();
-			if (name == "loadingLabel")
+			if (name.EndsWith ("Button"))
+				go.AddComponent<UILabel> ().text = name;
+			if (name == "checkMark" || name.StartsWith ("mark"))
+				go.AddComponent<UILabel> ().text = "on";
+			if (name == "loadingLabel") {
 				go.AddComponent<UILabel> ().text = "Loading...";
+				go.SetActive (false);
+			}
 			return go;
 		}
 		if (t == typeof(Transform))
 			return Obj (name, parent.position, parent).transform;
 		if (typeof(Component).IsAssignableFrom (t) && !Array.Exists (controllers, x => x.IsAssignableFrom (t))) {
 			Component comp = Obj (name, parent.position, parent).AddComponent (t);
+			if (name.EndsWith ("Button"))
+				comp.gameObject.AddComponent<UILabel> ().text = name;
 			if (depth > 0)
 				Fill (comp, depth - 1, new string[0]);
 			return comp;
@@ -297,6 +305,8 @@ public static class Scenes
 		Label ("title", ui + new Vector3 (0, 0.8f, 0), mode.transform, "Game mode");
 		mode.prompt.AddComponent<UILabel> ().text = "Enter the players' names";
 		mode.CPUoptions.AddComponent<UILabel> ().text = "Computer level";
+		foreach (ToogleObjectScript level in new ToogleObjectScript[] { mode.CPUeasyButton, mode.CPUchallengingButton, mode.CPUhardToWinButton })
+			level.transform.parent = mode.CPUoptions.transform;
 		foreach (GameObject input in new GameObject[] { mode.player1Input, mode.player2Input, mode.player3Input, mode.player4Input })
 			input.transform.position = ui + new Vector3 (0, -0.2f * (input.name [6] - '1'), 0);
 		SettingsScript settings = Fill (Add<SettingsScript> ("Settings", ui, root), "mainMenuScript", "gameControlScript");
@@ -306,7 +316,7 @@ public static class Scenes
 		QuitAppScript quit = Fill (Add<QuitAppScript> ("QuitDialog", ui, root), "mainMenuScript");
 		quit.content.text = "Quit the game?";
 
-		MainMenuScript menu = Fill (Add<MainMenuScript> ("MainMenu", ui, root));
+		MainMenuScript menu = Add<MainMenuScript> ("MainMenu", ui, root);
 		menu.gameModeButton = Label ("PlayButton", ui + new Vector3 (0, 0.3f, 0), root, "Play").gameObject;
 		menu.settingsButton = Label ("SettingsButton", ui, root, "Settings").gameObject;
 		menu.shopButton = Label ("ShopButton", ui - new Vector3 (0, 0.3f, 0), root, "Shop").gameObject;

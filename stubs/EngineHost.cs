@@ -12,12 +12,14 @@ namespace UnityEngine
 		public static IList<string> Exceptions { get { return Engine.exceptions; } }
 		public static bool Quitting { get { return Application.isQuitting; } }
 
-		// Starts afresh: every object of an earlier run is dropped, and the scene is built.
+		// Starts afresh: every object of an earlier run is dropped, the scene is built and its first
+		// frame is played (the main screen loads the global scene there).
 		public static void Start (string[] sceneNames, Action<string> builder, string scene)
 		{
 			Engine.Reset ();
 			Application.SetScenes (sceneNames, builder);
 			Load (scene);
+			Engine.Step ();
 		}
 
 		public static void Load (string scene) { Application.LoadNow (scene, false); }
