@@ -12,7 +12,8 @@ public static class Scenes
 {
 	public static readonly string[] Names = {
 		"MainScreen", "Global_scene", "MainMenu", "SelectLocation", "InfoScreen",
-		"Bowling", "BowlingFun", "BowlingSpace"
+		"Bowling", "BowlingFun", "BowlingSpace",
+		"Flick", "FlickRolling", "CatchBall", "GUITest", "Rotate", "Tutorial", "PinSelection"
 	};
 
 	static readonly Vector3 ui = new Vector3 (0, 100, 0);
@@ -28,6 +29,13 @@ public static class Scenes
 		case "Bowling": Bowling (); break;
 		case "BowlingFun": BowlingFun (); break;
 		case "BowlingSpace": BowlingSpace (); break;
+		case "Flick": FlickScene (false); break;
+		case "FlickRolling": FlickScene (true); break;
+		case "CatchBall": Add<CatchBall> ("Catcher", Vector3.zero).activeObject = Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true).transform; break;
+		case "GUITest": GuiTest (); break;
+		case "Rotate": RotateScene (); break;
+		case "Tutorial": TutorialScene (); break;
+		case "PinSelection": PinSelection (); break;
 		default: throw new ArgumentException ("No scene " + name);
 		}
 	}
@@ -388,6 +396,9 @@ public static class Scenes
 
 	static PinSelectionScript[] Skins (GameObject screen, bool isBall)
 	{
+		RotateSelectionObject preview = Add<RotateSelectionObject> ("preview", ui + new Vector3 (0, -0.4f, 0), screen.transform);
+		preview.ratateY = 1;
+		preview.angle = 90;
 		PinSelectionScript[] skins = new PinSelectionScript[10];
 		for (int i = 0; i < 10; i++) {
 			string name = (isBall ? "ball_skin_" : "pin_skin_") + (i + 1);
@@ -460,14 +471,14 @@ public static class Scenes
 		// The spin sliders and the option button sit in the UI layer.
 		lane.leftSpinSlider = Slider ("spin_slider_left", new Vector3 (-0.55f, -0.3f, 0), lane, uiCam, hud);
 		lane.rightSpinSlider = Slider ("spin_slider_right", new Vector3 (0.55f, -0.3f, 0), lane, uiCam, hud);
-		ButtonScript option = Collide (Obj ("option", ui + new Vector3 (0.55f, 0.85f, 0), hud), 0.08f).AddComponent<ButtonScript> ();
+		ButtonScript option = Caption (Collide (Obj ("option", ui + new Vector3 (0.55f, 0.85f, 0), hud), 0.08f), "Options").AddComponent<ButtonScript> ();
 		option.controller = lane;
 		option.targetCamera = uiCam;
 		option.waitTime = 0.3f;
 
 		lane.bowling_tutorial = Obj ("bowling_tutorial", ui, hud).transform;
 		Fill (Add<BowlingTutorialScript> ("tutorial", ui, lane.bowling_tutorial));
-		lane.bowling_tutorial.gameObject.SetActive (false);
+		CommonScript.showGroupObject (false, lane.bowling_tutorial);
 		Fill (lane, "scoreTable", "fireWork_left", "leftSpinSlider", "rightSpinSlider");
 		lane.musicOnTexture.name = "Music On";
 		lane.musicOffTexture.name = "Music Off";
@@ -479,7 +490,7 @@ public static class Scenes
 
 	static SliderScript Slider (string name, Vector3 offset, BowlingScript lane, Camera cam, Transform parent)
 	{
-		SliderScript slider = Collide (Obj (name, ui + offset, parent), 0.1f).AddComponent<SliderScript> ();
+		SliderScript slider = Caption (Collide (Obj (name, ui + offset, parent), 0.1f), "Spin").AddComponent<SliderScript> ();
 		slider.bowlingScript = lane;
 		slider.targetCamera = cam;
 		return slider;
@@ -526,6 +537,13 @@ public static class Scenes
 		RackChildren (set.transform, 21, new Vector3 (0, 0, -11), set.StartLocs);
 		lane.bowlingSet = set;
 		lane.fireworkAll = Fireworks (lane, prefabs);
+
+		// A sign over the lane with the first player's name.
+		PlayerNameScript sign = Add<PlayerNameScript> ("PlayerName", new Vector3 (0, 4, -16));
+		sign.gameObject.AddComponent<TextMesh> ();
+		GameObject managerObj = GameObject.Find ("Manager");
+		if (managerObj)
+			sign.SetPlayerName (managerObj.GetComponent<Manager> ().GetScoreCalc ().GetPlayer1Name ());
 	}
 
 	// Shown when every player has ended: fireworks for a time set by the score, then the results.
@@ -540,6 +558,14 @@ public static class Scenes
 		generator.yWidth = 3;
 		generator.fireworkExtra = Obj ("fireworkExtra", all.transform.position, all.transform);
 		all.AddComponent<AudioSource> ();
+		FireworkModeScript lights = all.AddComponent<FireworkModeScript> ();
+		lights.normal_lights = Add<Light> ("normal_lights", new Vector3 (0, 8, -6)).gameObject;
+		lights.firework_lights = Add<Light> ("firework_lights", all.transform.position, all.transform).gameObject;
+		lights.firework_lights.SetActive (false);
+		Fill (lights);
+		lights.firework.SetActive (false);
+		lights.firework.AddComponent<UILabel> ().text = "Fireworks!";
+		lights.firework.transform.position = ui + new Vector3 (0, 0.3f, 0);
 		all.SetActive (false);
 		return all;
 	}
@@ -597,5 +623,108 @@ public static class Scenes
 		MoveLowerFloorScript floor = Add<MoveLowerFloorScript> ("LowerFloor", new Vector3 (0, -5, -10));
 		floor.player = lane;
 		floor.toLoc = new Vector3 (0, -1, -10);
+
+		// Space around the lane: shooting stars, ships on their paths, an orbiting obstacle.
+		ShootingStarsScript stars = Add<ShootingStarsScript> ("ShootingStars", Vector3.zero);
+		stars.star = Obj ("star", new Vector3 (0, 20, -40)).transform;
+		stars.p1 = new Vector3 (-20, 15, -60);
+		stars.p2 = new Vector3 (20, 25, -40);
+		SpaceShipScript ship = Add<SpaceShipScript> ("SpaceShip", new Vector3 (-30, 15, -50));
+		ship.gameObject.AddComponent<MeshRenderer> ();
+		ship.spaceShipMaterials = Mats ("ship", 2);
+		Vector3[][] paths = { ship.path_1, ship.path_2, ship.path_3, ship.path_4 };
+		for (int p = 0; p < 4; p++)
+			for (int i = 0; i < 5; i++)
+				paths [p] [i] = new Vector3 (-30 + 15 * i, 12 + 2 * p, -50 - 3 * p + (i % 2) * 4);
+		iTweenPath path = Add<iTweenPath> ("SatellitePath", Vector3.zero);
+		path.pathName = "satellite";
+		path.nodes.AddRange (new Vector3[] { new Vector3 (25, 10, -30), new Vector3 (0, 18, -45), new Vector3 (-25, 10, -30) });
+		ItweenMoveScript satellite = Add<ItweenMoveScript> ("Satellite", new Vector3 (25, 10, -30));
+		satellite.path_name = "satellite";
+		satellite.orig_pos = new Vector3 (25, 10, -30);
+		satellite.materials = Mats ("satellite", 2);
+		satellite.MoveToPath ();
+		GameObject obstacle = Collide (Obj ("Obstacle", new Vector3 (6, 12, -30)), 1f);
+		obstacle.tag = "Obstacle";
+		obstacle.AddComponent<ObstacleScript> ();
+	}
+
+	// ---- the prototype screens, each alone so its own input does not clash with a lane ----
+
+	static void FlickScene (bool rolling)
+	{
+		Camera main = Cam ("Main Camera", new Vector3 (0, 3, 6), new Vector3 (20, 180, 0), 5f, true);
+		Camera dest = Cam ("DestCamera", new Vector3 (0, 4, -14), new Vector3 (30, 180, 0), 5f);
+		dest.gameObject.SetActive (false);
+		GameObject ball = Collide (Obj ("attachedBall", Vector3.zero), 0.5f);
+		ball.AddComponent<MeshRenderer> ();
+		ball.AddComponent<Rigidbody> ();
+		ball.AddComponent<AudioSource> ();
+		GameObject target = Collide (Obj ("JointTarget", new Vector3 (0, 0, -5)), 0.5f);
+		target.AddComponent<ConfigurableJoint> ();
+		target.AddComponent<RemoveJoint> ();
+		GameObject dashboard = Collide (Obj ("Dashboard", new Vector3 (0, 0, -10)), 1f);
+		SmoothFollow chase = Add<SmoothFollow> ("ChaseCamera", new Vector3 (0, 2, 8));
+		chase.target = ball.transform;
+		chase.dest = new Vector3 (0, 2, 20);
+		chase.SetToFollow (true);
+		if (rolling) {
+			FlickRolling flick = ball.AddComponent<FlickRolling> ();
+			flick.activeObject = ball;
+			flick.mainCamera = main;
+			flick.destCamera = dest;
+			flick.hitObjects = new GameObject[] { dashboard };
+			flick.start_kinematic = true;
+		} else {
+			Flick flick = ball.AddComponent<Flick> ();
+			flick.activeObject = ball;
+			flick.mainCamera = main;
+			flick.destCamera = dest;
+			flick.hitObjects = new GameObject[] { dashboard };
+			flick.start_kinematic = true;
+			ShowAngle angle = Add<ShowAngle> ("AngleText", Vector3.zero);
+			angle.gameObject.AddComponent<GUIText> ();
+			angle.Display (flick.vertAngle);
+		}
+	}
+
+	static void GuiTest ()
+	{
+		Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true);
+		Add<TestGUIScreen> ("EndGameScreen", Vector3.zero).thisGuiSkin = new GUISkin ();
+		Add<SecondLevelMenuScript> ("LevelMenu", Vector3.zero);
+		CommonButton button = Add<CommonButton> ("CommonButton", Vector3.zero);
+		button.target = button.transform;
+	}
+
+	static void RotateScene ()
+	{
+		Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true);
+		RotateObject rotator = Add<RotateObject> ("Rotator", Vector3.zero);
+		rotator.ratateY = 1;
+		rotator.angle = 90;
+	}
+
+	static void TutorialScene ()
+	{
+		Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true);
+		TutorialScript_1 tutorial = Fill (Add<TutorialScript_1> ("Tutorial", Vector3.zero));
+		tutorial.rect_hints_iphone4 = tutorial.rect_hints_ipad = new Rect (0, 800, 600, 100);
+	}
+
+	static void PinSelection ()
+	{
+		Camera cam = Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true);
+		PinSelectionControlScript control = Add<PinSelectionControlScript> ("PinSelectionControl", Vector3.zero);
+		for (int i = 1; i <= 10; i++) {
+			GameObject pin = Collide (Obj ("pin_" + i, new Vector3 ((i - 5.5f) * 0.6f, 2, 0)), 0.25f);
+			pin.AddComponent<MeshRenderer> ().materials = new Material[] { new Material ("pin_main_" + i), new Material ("pin_collar_" + i), new Material ("pin_collar_" + i) };
+			ButtonScript button = pin.AddComponent<ButtonScript> ();
+			button.controller = control;
+			button.targetCamera = cam;
+			typeof(PinSelectionControlScript).GetField ("pin_" + i).SetValue (control, pin.transform);
+		}
+		control.pin_selected = Obj ("pin_selected", new Vector3 (0, -2, 0)).transform;
+		control.pin_selected.gameObject.AddComponent<MeshRenderer> ().materials = new Material[3];
 	}
 }
