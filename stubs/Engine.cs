@@ -33,6 +33,7 @@ namespace UnityEngine
 			vp_Timer.Reset ();
 			Application.Reset ();
 			AudioSource.oneShots.Clear ();
+			PlayerPrefs.Reload ();
 		}
 
 		static MethodInfo Find (Type type, string name)

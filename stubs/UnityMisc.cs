@@ -149,6 +149,9 @@ namespace UnityEngine
 		static Dictionary<string, string> values;
 		static string loadedFrom;
 
+		// A new run reads the file again.
+		internal static void Reload () { values = null; }
+
 		public static string path { get { return Environment.GetEnvironmentVariable ("PLAYERPREFS") ?? "PlayerPrefs.txt"; } }
 
 		static Dictionary<string, string> Values {
