@@ -13,6 +13,27 @@ public static class Game
 		Environment.SetEnvironmentVariable ("PLAYERPREFS", Path.GetTempFileName ());
 	}
 
+	// Starts the game as a player does, at MainScreen (which brings the Manager), then loads the
+	// scene, with fresh PlayerPrefs unless keepPrefs.
+	public static void Start (string scene, bool keepPrefs = false)
+	{
+		UsePrefs (keepPrefs);
+		Debug.quiet = true;
+		EngineHost.Start (Scenes.Names, Scenes.Build, "MainScreen");
+		if (scene != "MainScreen")
+			EngineHost.Load (scene);
+	}
+
+	// Swipes from the waiting ball up the screen, dx pixels sideways; false when no ball is shown.
+	public static bool Throw (float dx = 0)
+	{
+		Vector3? p = EngineHost.Where ("Ball(Clone)");
+		if (p == null)
+			return false;
+		EngineHost.Swipe (p.Value.x, p.Value.y, p.Value.x + dx, p.Value.y + 300, 0.3f);
+		return true;
+	}
+
 	// Starts the engine afresh on Global_scene and returns its Manager.
 	public static Manager NewManager (bool keepPrefs = false)
 	{
