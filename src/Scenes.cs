@@ -302,6 +302,8 @@ public static class Scenes
 		BowlingSetMenuScript pins = Add<BowlingSetMenuScript> ("MenuPins", Vector3.zero);
 		pins.pinPrefab_1 = Pin<BowlingPinScript> (prefabs, "MenuPin");
 		RackChildren (pins.transform, 10, new Vector3 (0, 0, -11), new Vector3[10]);
+		foreach (Transform spot in pins.transform)
+			Collide (spot.gameObject, 0.2f).AddComponent<Rigidbody> ();
 		BowlingMenuPlayerScript player = Add<BowlingMenuPlayerScript> ("MenuPlayer", Vector3.zero);
 		player.activeObject = Ball (prefabs, 5f);
 		player.startObject = Obj ("MenuBallStart", Vector3.zero).transform;
