@@ -14,6 +14,7 @@ public class ItweenMoveScript : MonoBehaviour
 	
 	void Start()
 	{
+		MoveToPath ();
 	}
 
 	void Update()

@@ -31,7 +31,7 @@ public static class Scenes
 		case "BowlingSpace": BowlingSpace (); break;
 		case "Flick": FlickScene (false); break;
 		case "FlickRolling": FlickScene (true); break;
-		case "CatchBall": Add<CatchBall> ("Catcher", Vector3.zero).activeObject = Cam ("Main Camera", new Vector3 (0, 0, -10), Vector3.zero, 5f, true).transform; break;
+		case "CatchBall": CatchScene (); break;
 		case "GUITest": GuiTest (); break;
 		case "Rotate": RotateScene (); break;
 		case "Tutorial": TutorialScene (); break;
@@ -645,8 +645,7 @@ public static class Scenes
 		satellite.path_name = "satellite";
 		satellite.orig_pos = new Vector3 (25, 10, -30);
 		satellite.materials = Mats ("satellite", 2);
-		satellite.MoveToPath ();
-		GameObject obstacle = Collide (Obj ("Obstacle", new Vector3 (6, 12, -30)), 1f);
+		GameObject obstacle = Collide (Obj ("Obstacle", new Vector3 (0, 0, -8)), 1f);
 		obstacle.tag = "Obstacle";
 		obstacle.AddComponent<ObstacleScript> ();
 	}
@@ -688,6 +687,13 @@ public static class Scenes
 			angle.gameObject.AddComponent<GUIText> ();
 			angle.Display (flick.vertAngle);
 		}
+	}
+
+	static void CatchScene ()
+	{
+		Cam ("Main Camera", new Vector3 (0, 0, 10), new Vector3 (0, 180, 0), 5f, true);
+		GameObject catcher = Collide (Obj ("Catcher", Vector3.zero), 0.5f);
+		catcher.AddComponent<CatchBall> ().activeObject = catcher.transform;
 	}
 
 	static void GuiTest ()

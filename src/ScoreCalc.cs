@@ -261,6 +261,13 @@ public class ScoreCalc {
 	/// player is returned. Finished players are skipped in seat order.
 	/// </summary>
 	public playerClass GetNextPlayer() {
+		playerClass next = NextSeat();
+		for(int i = 0; i < 4 && next.isEndGame && !IsAllEnd(); i++)
+			next = NextSeat();	// a finished seat passes the turn on
+		return next;
+	}
+
+	private playerClass NextSeat() {
 		if(playerMode == PlayerMode.SingleMode)
 			return player_1;
 		if(playerMode == PlayerMode.CPUMode) {
@@ -310,8 +317,8 @@ public class ScoreCalc {
 						playerSwitcher.currentPlayerName = PLAYER_2;
 						return player_2;
 					}
-					// When player 2 has finished, player 3 is picked without checking isEndGame;
-					// the caller is expected to check IsAllEnd.
+					// When player 2 has finished, player 3 is picked here; GetNextPlayer passes the
+					// turn on if player 3 has finished too.
 					playerSwitcher.currentPlayerName = PLAYER_3;
 					return player_3;
 				}

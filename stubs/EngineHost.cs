@@ -174,6 +174,9 @@ namespace UnityEngine
 			foreach (Behaviour b in Engine.behaviours)
 				if (b is UILabel && b.enabledValue && b.go.activeInHierarchy && ((UILabel)b).text.Trim ().Length > 0 && Visible (b.transform))
 					sb.AppendLine ("  " + PathOf (b.transform) + " = " + ((UILabel)b).text.Replace ("\n", " "));
+			foreach (GameObject go in Engine.objects)
+				if (go.activeInHierarchy && (go.GetComponent<GUIText> () || go.GetComponent<TextMesh> ()) && Visible (go.transform))
+					sb.AppendLine ("  " + PathOf (go.transform) + " = " + (go.GetComponent<GUIText> () ? go.GetComponent<GUIText> ().text : go.GetComponent<TextMesh> ().text));
 			if (GUI.lastTexts.Count > 0)
 				sb.AppendLine ("gui: " + string.Join (" | ", GUI.lastTexts).Replace ("\n", " "));
 			var playing = new List<string> ();

@@ -133,9 +133,9 @@ namespace UnityEngine
 					if (a.gameObject == b.gameObject)
 						continue;
 					Vector3 d = b.transform.position - a.transform.position;
-					d.y = 0;
 					if (d.magnitude >= a.WorldRadius + b.WorldRadius)
 						continue;
+					d.y = 0;
 					long key = Key (a, b);
 					still.Add (key);
 					if (touching.Contains (key))
