@@ -547,6 +547,7 @@ public class BowlingScript : BaseBowlingScript
 		// frame is due, OnGUI rebuilds the rack instead.
 		if(!needNewFrame) bowlingSet.StablisePins();
 		FillScore ();
+		if (isEndGame && manager) { manager.SaveBowlingScore (totalScore); manager.SubmitAchievement (totalStrike); }
 	}
 
 	private void CalResult ()
@@ -916,7 +917,7 @@ public class BowlingScript : BaseBowlingScript
 		for (int i = 0; i <= frameNumber; i++) {
 			// A frame whose first ball has not yet been rolled is skipped, so empty frames are
 			// never drawn.
-			if (i == frameNumber && isFirstBall) {
+			if (i == frameNumber && isFirstBall && !isEndGame) {
 				continue;
 			}
 			
@@ -962,21 +963,24 @@ public class BowlingScript : BaseBowlingScript
 					
 					scoreTable.SetCellValue (cell_name, "" + Scores [i].scores);
 				}
-			} else if (i == 10) {
+			} else if (i == 10 && !Scores [9].isSpare) {
 				if (Scores [i].isStrike) {
 					cell_name = "cell_" + (maxFrame) + "_2";
 					
 					scoreTable.SetCellValue (cell_name, "X");
 				} else if (Scores [i].isSpare) {
-					cell_name = "cell_" + (maxFrame) + "_2";
+					cell_name = "cell_" + (maxFrame) + "_3";
 					
 					scoreTable.SetCellValue (cell_name, "/");
 				} else {
 					cell_name = "cell_" + (maxFrame) + "_2";
 					
 					scoreTable.SetCellValue (cell_name, "" + Scores [i].firstBall);
+					
+					if (isEndGame)
+						scoreTable.SetCellValue ("cell_" + (maxFrame) + "_3", "" + Scores [i].secondBall);
 				}
-			} else if (i == 11) {
+			} else if (i == 11 || i == 10) {
 				if (Scores [i].isStrike) {
 					cell_name = "cell_" + (maxFrame) + "_3";
 					
@@ -1017,8 +1021,8 @@ public class BowlingScript : BaseBowlingScript
 			}
 			
 			// Scores of -1 mark frames still waiting on bonus balls, so they are left out of the
-			// running total.
-			if (Scores [i].scores != -1)
+			// running total, as are the bonus balls themselves, already counted in the tenth frame.
+			if (Scores [i].scores != -1 && i < maxFrame)
 				totalScore += Scores [i].scores;
 		}
 		
