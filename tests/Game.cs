@@ -10,7 +10,9 @@ public static class Game
 	{
 		if (keep && Environment.GetEnvironmentVariable ("PLAYERPREFS") != null)
 			return;
-		Environment.SetEnvironmentVariable ("PLAYERPREFS", Path.GetTempFileName ());
+		string path = Path.Combine (Path.GetTempPath (), "bowling-tests-prefs.txt");
+		File.Delete (path);
+		Environment.SetEnvironmentVariable ("PLAYERPREFS", path);
 	}
 
 	// Starts the game as a player does, at MainScreen (which brings the Manager), then loads the
