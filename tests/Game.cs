@@ -5,12 +5,18 @@ using UnityEngine;
 
 public static class Game
 {
+	static int runs;
+
 	// Points PLAYERPREFS at a new empty temp file, unless keep is set and one is already in use.
 	public static void UsePrefs (bool keep = false)
 	{
 		if (keep && Environment.GetEnvironmentVariable ("PLAYERPREFS") != null)
 			return;
-		string path = Path.Combine (Path.GetTempPath (), "bowling-tests-prefs.txt");
+		string old = Environment.GetEnvironmentVariable ("PLAYERPREFS");
+		if (old != null)
+			File.Delete (old);
+		// A new name each time, so PlayerPrefs reads it afresh.
+		string path = Path.Combine (Path.GetTempPath (), "bowling-prefs-" + (++runs) + ".txt");
 		File.Delete (path);
 		Environment.SetEnvironmentVariable ("PLAYERPREFS", path);
 	}
