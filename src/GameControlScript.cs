@@ -516,6 +516,7 @@ public class GameControlScript : MonoBehaviour
 
 	public void backFromSettings ()
 	{
+		bowlingScript.UpdateDestCamForceMode ();
 		Resume ();
 		settings.transform.position = commonHidePos ;
 		curScreen = CurrentScreen.PlayerScreen;

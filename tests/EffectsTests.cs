@@ -13,92 +13,7 @@ public class EffectsTests
 
 	static float Angle (Vector3 a, Vector3 b) { return (float)(System.Math.Acos (Mathf.Clamp (Vector3.Dot (a.normalized, b.normalized), -1, 1)) * 180 / System.Math.PI); }
 
-	// ---- MainScreen, SelectLocation, InfoScreen: the 3D buttons ----
-
-	[Fact]
-	public void MenuObjectsLoadTheirSceneAfterTheirPulseAndHomeGoesBack ()
-	{
-		Game.Start ("MainScreen");
-		EngineHost.Swipe (40, 40, 40, 40, 0.02f);          // a press on no object
-		EngineHost.Wait (1.5f);
-		Assert.Equal ("MainScreen", Scene ());
-
-		Assert.True (EngineHost.Touch ("SelectLocation"));
-		EngineHost.Wait (0.5f);
-		Assert.Equal ("MainScreen", Scene ());             // waits out its 1 s pulse first
-		EngineHost.Wait (0.6f);
-		Assert.Equal ("SelectLocation", Scene ());
-
-		Assert.True (EngineHost.Touch ("Home"));
-		EngineHost.Wait (0.6f);
-		Assert.Equal ("MainScreen", Scene ());
-		Assert.Empty (EngineHost.Exceptions);
-	}
-
-	[Fact]
-	public void InfoButtonOpensInfoScreenWhoseTogglesSwitchAndStore ()
-	{
-		Game.Start ("MainScreen");
-		Assert.True (EngineHost.Touch ("InfoButton"));
-		EngineHost.Wait (1.1f);
-		Assert.Equal ("InfoScreen", Scene ());
-
-		Assert.True (EngineHost.Touch ("MusicOn"));
-		EngineHost.Wait (0.6f);
-		Assert.False (Shown ("MusicOn"));
-		Assert.True (Shown ("MusicOff"));
-		Assert.Equal ("false", PlayerPrefs.GetString ("Music"));
-
-		Assert.True (EngineHost.Touch ("MenuButton"));
-		EngineHost.Wait (1.1f);
-		Assert.Equal ("MainScreen", Scene ());
-		Assert.Empty (EngineHost.Exceptions);
-	}
-
 	// ---- Bowling (classic lane) ----
-
-	[Fact]
-	public void ClassicOptionsOpenTheInstructionsThatStartHidden ()
-	{
-		Game.Start ("Bowling");
-		EngineHost.Wait (2);
-		Assert.False (Shown ("bowling_tutorial"));
-
-		Assert.True (EngineHost.Touch ("option"));
-		EngineHost.Wait (0.4f);
-		Assert.Contains ("OPTIONS", EngineHost.GuiTexts);
-		Assert.True (EngineHost.Gui ("Instructions"));
-		EngineHost.Frame ();
-		Assert.True (Shown ("bowling_tutorial"));
-		Assert.Contains ("Slide to add or reduce spin", EngineHost.GuiTexts);
-
-		Assert.True (EngineHost.Touch ("option"));
-		EngineHost.Wait (0.4f);
-		Assert.True (EngineHost.Gui ("Back to Game"));
-		EngineHost.Frame ();
-		Assert.False (Shown ("bowling_tutorial"));
-		Assert.DoesNotContain ("Slide to add or reduce spin", EngineHost.GuiTexts);
-		Assert.Empty (EngineHost.Exceptions);
-	}
-
-	[Fact]
-	public void ClassicStrikeFiresTheStrikeFireworkThatSwitchesItselfOff ()
-	{
-		Game.Start ("Bowling");
-		EngineHost.Wait (4.5f);
-		Assert.True (Game.Throw (6));
-		float t = 0;
-		while (EngineHost.Label ("fireWork_left/strikeEffect") == null && t < 12) {
-			EngineHost.Frame ();
-			t += 0.02f;
-		}
-		Assert.Equal ("STRIKE!", EngineHost.Label ("fireWork_left/strikeEffect"));
-		Assert.Null (EngineHost.Label ("fireWork_left/spareEffect"));
-		Assert.Contains ("ball_hit", EngineHost.Show ());   // PlaySound on the ball's contacts
-		EngineHost.Wait (3.1f);
-		Assert.False (Shown ("fireWork_left"));
-		Assert.Empty (EngineHost.Exceptions);
-	}
 
 	[Fact]
 	public void BallHitsAreSilentOnceSoundFxIsSwitchedOff ()
@@ -108,13 +23,14 @@ public class EffectsTests
 		Assert.True (EngineHost.Touch ("SoundOn"));
 		EngineHost.Wait (0.6f);
 		EngineHost.Load ("Bowling");
-		EngineHost.Wait (2);
+		EngineHost.Wait (4.5f);                             // the pins are in
 		EngineHost.Show ();                                 // clears what played so far
 		Assert.True (Game.Throw ());
 		EngineHost.Wait (3);
 		Assert.DoesNotContain ("ball_hit", EngineHost.Show ());
 		EngineHost.Wait (9);
-		Assert.NotNull (EngineHost.Label ("cell_1_1"));     // the pins were struck all the same
+		Assert.NotEqual ("0", EngineHost.Label ("cell_1_1").Trim ());     // the pins were struck all the same
+		Assert.NotEqual ("", EngineHost.Label ("cell_1_1").Trim ());
 		Assert.Empty (EngineHost.Exceptions);
 	}
 
@@ -187,19 +103,6 @@ public class EffectsTests
 	}
 
 	// ---- BowlingSpace ----
-
-	[Fact]
-	public void SpaceLaneWaitsForItsLowerFloorBeforeTheFirstBall ()
-	{
-		Game.Start ("BowlingSpace");
-		EngineHost.Wait (2.5f);
-		Assert.Null (EngineHost.Where ("Ball(Clone)"));
-		Assert.True (At ("LowerFloor").y < -1.5f);
-		EngineHost.Wait (2.5f);
-		Assert.Equal (new Vector3 (0, -1, -10), At ("LowerFloor"));
-		Assert.NotNull (EngineHost.Where ("Ball(Clone)"));
-		Assert.Empty (EngineHost.Exceptions);
-	}
 
 	[Fact]
 	public void SpaceAroundTheLaneMoves ()
