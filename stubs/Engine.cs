@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		internal static readonly List<Behaviour> behaviours = new List<Behaviour> ();
 		internal static readonly List<Object> pendingDestroy = new List<Object> ();
-		internal static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>> ();
 		internal static bool building;
 		internal static readonly List<string> exceptions = new List<string> ();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
@@ -22,7 +21,6 @@ namespace UnityEngine
 			objects.Clear ();
 			behaviours.Clear ();
 			pendingDestroy.Clear ();
-			later.Clear ();
 			exceptions.Clear ();
 			Time.Reset ();
 			Input.Reset ();
@@ -99,8 +97,6 @@ namespace UnityEngine
 
 		static bool Live (Behaviour b) { return !b.destroyed && b.enabledValue && b.go.activeInHierarchy; }
 
-		internal static void Later (float delay, Action a) { later.Add (new KeyValuePair<float, Action> (Time.time + delay, a)); }
-
 		// One frame of a fixed 0.02 s, scaled by Time.timeScale.
 		internal static void Step ()
 		{
@@ -123,11 +119,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in live)
 				if (Live (b) && b.started)
 					Call (b, "Update", null);
-			foreach (var due in later.ToArray ())
-				if (due.Key <= Time.time) {
-					later.Remove (due);
-					due.Value ();
-				}
 			iTween.Tick ();
 			Holoville.HOTween.HOTween.Tick ();
 			vp_Timer.Tick ();

@@ -15,12 +15,10 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public string spriteName = "";
 }
 
 public class UIButton : MonoBehaviour
 {
-	public bool isEnabled = true;
 }
 
 public class UIEventListener : MonoBehaviour

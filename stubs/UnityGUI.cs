@@ -8,8 +8,6 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name;
-		public Font font;
-		public GUIStyle () { }
 		public GUIStyle (string name) { this.name = name; }
 	}
 
@@ -56,14 +54,9 @@ namespace UnityEngine
 			return false;
 		}
 
-		static string Name (Texture t) { return t ? t.name : ""; }
-
 		public static void Label (Rect r, string text) { Record (text); }
 		public static void Label (Rect r, string text, GUIStyle style) { Record (text); }
-		public static void Box (Rect r, string text) { Record (text); }
 		public static bool Button (Rect r, string text) { return Press (text); }
-		public static bool Button (Rect r, string text, GUIStyle style) { return Press (text); }
-		public static bool Button (Rect r, Texture image) { return Press (Name (image)); }
 
 		public static Rect Window (int id, Rect r, WindowFunction func, string title, GUIStyle style)
 		{
@@ -71,7 +64,6 @@ namespace UnityEngine
 			return r;
 		}
 
-		public static Rect Window (int id, Rect r, WindowFunction func, string title) { return Window (id, r, func, title, null); }
 		public static void DragWindow () { }
 	}
 
@@ -83,10 +75,7 @@ namespace UnityEngine
 		public static void EndHorizontal () { }
 		public static void Space (float pixels) { }
 		public static GUILayoutOption Width (float w) { return new GUILayoutOption (); }
-		public static GUILayoutOption Height (float h) { return new GUILayoutOption (); }
-		public static void Label (string text, params GUILayoutOption[] options) { GUI.Record (text); }
 		public static void Label (string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record (text); }
-		public static bool Button (string text, params GUILayoutOption[] options) { return GUI.Press (text); }
 		public static bool Button (string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Press (text); }
 		public static bool Button (Texture image, GUIStyle style, params GUILayoutOption[] options) { return GUI.Press (image ? image.name : ""); }
 	}

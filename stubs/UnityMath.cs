@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
@@ -35,7 +34,6 @@ namespace UnityEngine
 		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-6f ? this / m : zero; } }
@@ -90,12 +88,6 @@ namespace UnityEngine
 			return AngleAxis ((float)Math.Acos (Mathf.Clamp (d, -1, 1)) * Mathf.Rad2Deg, axis);
 		}
 
-		public static Quaternion LookRotation (Vector3 forward)
-		{
-			Quaternion q = FromToRotation (Vector3.forward, forward);
-			return q;
-		}
-
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b)
@@ -129,7 +121,6 @@ namespace UnityEngine
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
 		public static float Atan (float f) { return (float)Math.Atan (f); }
-		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
@@ -139,7 +130,6 @@ namespace UnityEngine
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f); }
 
 		// Critically damped spring, as Unity documents it.
 		public static float SmoothDamp (float current, float target, ref float currentVelocity, float smoothTime)
@@ -161,24 +151,14 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random ();
-		public static void InitState (int seed) { rng = new System.Random (seed); }
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
-		public static float value { get { return (float)rng.NextDouble (); } }
 	}
 
 	public struct Rect
 	{
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	}
-
-	public struct Color
-	{
-		public float r, g, b, a;
-		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) : this (r, g, b, 1) { }
-		public static Color white { get { return new Color (1, 1, 1); } }
 	}
 
 	public struct Ray

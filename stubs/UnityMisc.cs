@@ -16,29 +16,26 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float fixedDeltaTime { get { return step; } }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1f;
 
-		internal static void Reset () { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1; realtimeSinceStartup = 0; }
+		internal static void Reset () { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1; }
 
 		internal static void Advance ()
 		{
 			deltaTime = step * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += step;
 			frameCount++;
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
 		public TouchPhase phase;
-		public Vector2 position;
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Menu }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -57,7 +54,7 @@ namespace UnityEngine
 		internal static void EndFrame () { prevMouseDown = mouseDown; keysDown.Clear (); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
 	public static class Screen
 	{
@@ -67,14 +64,14 @@ namespace UnityEngine
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
-	public enum iPhoneGeneration { Unknown, iPhone, iPhone3G, iPhone3GS, iPodTouch1Gen, iPodTouch2Gen, iPodTouch3Gen, iPad1Gen, iPhone4, iPodTouch4Gen, iPad2Gen, iPhone4S, iPad3Gen, iPhone5, iPodTouch5Gen, iPadMini1Gen, iPad4Gen }
+	public enum iPhoneGeneration { Unknown, iPad1Gen, iPhone4, iPad2Gen, iPad3Gen }
 
 	public static class iPhoneSettings
 	{
 		public static iPhoneGeneration generation = iPhoneGeneration.Unknown;
 	}
 
-	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
+	public enum QualityLevel { Simple, Good, Beautiful }
 
 	public static class QualitySettings
 	{
@@ -93,7 +90,6 @@ namespace UnityEngine
 
 		// Handed in by the host: the scene names in build order and the code that builds one.
 		public static void SetScenes (string[] names, Action<string> build) { sceneNames = names; builder = build; }
-		public static string[] scenes { get { return sceneNames; } }
 
 		internal static void Reset () { pendingName = null; isQuitting = false; loadedLevel = 0; loadedLevelName = null; }
 
@@ -189,28 +185,18 @@ namespace UnityEngine
 
 		public static bool HasKey (string key) { return Values.ContainsKey (key); }
 		public static void DeleteKey (string key) { Values.Remove (key); Save (); }
-		public static void DeleteAll () { Values.Clear (); Save (); }
 		public static void SetString (string key, string value) { Set (key, value); }
 		public static void SetInt (string key, int value) { Set (key, value.ToString ()); }
-		public static void SetFloat (string key, float value) { Set (key, value.ToString (System.Globalization.CultureInfo.InvariantCulture)); }
 		public static string GetString (string key) { return GetString (key, ""); }
 		public static string GetString (string key, string def) { string v; return Values.TryGetValue (key, out v) ? v : def; }
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int def) { int r; return int.TryParse (GetString (key, null), out r) ? r : def; }
-		public static float GetFloat (string key) { return GetFloat (key, 0); }
-
-		public static float GetFloat (string key, float def)
-		{
-			float r;
-			return float.TryParse (GetString (key, null), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : def;
-		}
 	}
 
 	public static class Debug
 	{
 		public static bool quiet;
 		public static void Log (object message) { if (!quiet) Console.Error.WriteLine (message); }
-		public static void LogWarning (object message) { Log (message); }
 		public static void LogError (object message) { Console.Error.WriteLine ("Error: " + message); }
 	}
 
@@ -254,11 +240,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
-		public Texture mainTexture;
 		public Material () { }
 		public Material (string name) { this.name = name; }
-		public Material (Material m) { name = m.name; color = m.color; mainTexture = m.mainTexture; }
 	}
 
 	public class Texture : Object
@@ -267,8 +250,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D (int width, int height) { this.width = width; this.height = height; }
+		public Texture2D (int width, int height) { }
 	}
 
 	public class Font : Object
@@ -283,8 +265,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<string> oneShots = new List<string> ();
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake;
-		public float volume = 1f;
+		public bool loop;
 		bool playing;
 
 		public bool isPlaying { get { return playing; } }
@@ -303,7 +284,6 @@ namespace UnityEngine
 		Material[] mats = new Material[] { null };
 		public bool enabled = true;
 
-		public Material[] sharedMaterials { get { return (Material[])mats.Clone (); } set { mats = (Material[])value.Clone (); } }
 		public Material[] materials { get { return (Material[])mats.Clone (); } set { mats = (Material[])value.Clone (); } }
 		public Material sharedMaterial { get { return mats.Length > 0 ? mats [0] : null; } set { if (mats.Length == 0) mats = new Material[1]; mats [0] = value; } }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
@@ -317,13 +297,10 @@ namespace UnityEngine
 	public class TrailRenderer : Component
 	{
 		public bool enabled = true;
-		public float time = 1f;
 	}
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class GUILayer : Behaviour

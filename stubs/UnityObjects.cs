@@ -46,14 +46,6 @@ namespace UnityEngine
 				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T> () where T : Object
-		{
-			foreach (Behaviour b in Engine.behaviours)
-				if (b is T && b.gameObject.activeInHierarchy)
-					return (T)(object)b;
-			return null;
-		}
-
 		public static Object Instantiate (Object original) { return Instantiate (original, null); }
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
@@ -140,7 +132,6 @@ namespace UnityEngine
 		Transform trans;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject () : this ("New Game Object") { }
 
@@ -220,30 +211,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInChildren<T> () where T : class
-		{
-			var list = new List<T> ();
-			CollectInChildren (list);
-			return list.ToArray ();
-		}
-
-		void CollectInChildren<T> (List<T> list) where T : class
-		{
-			foreach (Component c in components)
-				if (c is T)
-					list.Add (c as T);
-			foreach (Transform child in trans.children)
-				child.gameObject.CollectInChildren (list);
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
-		public Collider collider { get { return GetComponent<Collider> (); } }
-		public Camera camera { get { return GetComponent<Camera> (); } }
 		public GUIText guiText { get { return GetComponent<GUIText> (); } }
-
-		public bool CompareTag (string t) { return tag == t; }
 
 		public void SendMessage (string method) { SendMessage (method, null); }
 
@@ -279,15 +250,10 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : class { return go.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public T GetComponentInChildren<T> () where T : class { return go.GetComponentInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> () where T : class { return go.GetComponentsInChildren<T> (); }
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Collider collider { get { return go.collider; } }
-		public Camera camera { get { return go.camera; } }
 		public GUIText guiText { get { return go.guiText; } }
-		public void SendMessage (string method) { go.SendMessage (method); }
-		public void SendMessage (string method, object arg) { go.SendMessage (method, arg); }
 	}
 
 	public class Behaviour : Component
@@ -308,7 +274,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public void Invoke (string method, float delay) { Engine.Later (delay, () => Engine.Call (this, method, null)); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -334,7 +299,6 @@ namespace UnityEngine
 			set { localRot = parentT == null ? value : Quaternion.Inverse (parentT.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { set { rotation = Quaternion.Euler (value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -363,8 +327,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children [i]; }
 
 		public Transform Find (string path)
 		{
@@ -396,7 +358,5 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-
-		public void LookAt (Vector3 target) { rotation = Quaternion.LookRotation (target - position); }
 	}
 }

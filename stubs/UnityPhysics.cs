@@ -9,16 +9,12 @@ namespace UnityEngine
 {
 	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
-		public float drag;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float maxAngularVelocity = 7f;
 		public CollisionDetectionMode collisionDetectionMode;
 
@@ -42,7 +38,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual float Radius { get { return 0.5f; } }
 
 		internal float WorldRadius {
@@ -62,14 +57,7 @@ namespace UnityEngine
 	public class CapsuleCollider : Collider
 	{
 		public float radius = 0.5f;
-		public float height = 2f;
 		internal override float Radius { get { return radius; } }
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 size = Vector3.one;
-		internal override float Radius { get { return Mathf.Max (size.x, Mathf.Max (size.y, size.z)) * 0.5f; } }
 	}
 
 	public class Collision
@@ -84,7 +72,6 @@ namespace UnityEngine
 	public class ConfigurableJoint : Component
 	{
 		public float breakForce = float.PositiveInfinity;
-		public Rigidbody connectedBody;
 	}
 
 	public static class Physics
@@ -118,8 +105,6 @@ namespace UnityEngine
 					continue;
 				Vector3 v = rb.velocity;
 				v.y = 0;
-				if (rb.drag > 0)
-					v = v * Mathf.Max (0, 1 - rb.drag * dt);
 				rb.velocity = v;
 				go.transform.position = go.transform.position + v * dt;
 				if (rb.angularVelocity.sqrMagnitude > 0)

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class iTween
 {
-	public enum EaseType { linear, easeInExpo, easeOutExpo, easeInOutExpo, easeInQuad, easeOutQuad, easeInOutQuad, spring, punch }
+	public enum EaseType { linear }
 
 	class Tween
 	{

@@ -11,7 +11,6 @@ public static class vp_Timer
 	{
 		internal float due;
 		internal Callback callback;
-		public bool Active { get { return callback != null; } }
 		public void Cancel () { pending.Remove (this); callback = null; }
 	}
 
@@ -26,8 +25,6 @@ public static class vp_Timer
 		handle.callback = callback;
 		pending.Add (handle);
 	}
-
-	public static void In (float delay, Callback callback) { In (delay, callback, null); }
 
 	internal static void Reset () { pending.Clear (); }
 
