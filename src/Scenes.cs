@@ -420,14 +420,45 @@ public static class Scenes
 				f.SetValue (set, new Material ("pin_" + f.Name));
 	}
 
-	static void Lane (BaseBowlingScript lane, out Camera main, out Camera dest)
+	// The lanes share their field names, so what they share is set by name.
+	static void Wire (Component c, params object[] pairs)
 	{
-		main = Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true);
-		dest = Cam ("DestCamera", new Vector3 (0, 3, 4), new Vector3 (20, 180, 0), 5f);
+		for (int i = 0; i < pairs.Length; i += 2)
+			c.GetType ().GetField ((string)pairs [i]).SetValue (c, pairs [i + 1]);
+	}
+
+	static T PinSet<T, P> (BaseBowlingScript lane, Transform prefabs, int count, float headZ, float pinMass) where T : Component where P : Component
+	{
+		T set = Add<T> ("Pins", Vector3.zero);
+		set.gameObject.AddComponent<AudioSource> ();
+		Wire (set, "bowlingScript", lane, "pinPrefab_high", Pin<P> (prefabs, "Pin", pinMass), "ballCreatedSound", Clip<AudioClip> ("pins_set"));
+		SetSkins (set);
+		RackChildren (set.transform, count, new Vector3 (0, 0, headZ), (Vector3[])set.GetType ().GetField ("StartLocs").GetValue (set));
+		return set;
+	}
+
+	// What the fun and space lanes share: cameras, ball, launch base, HUD, selection screens, fireworks.
+	static void PlayLane (BaseBowlingScript lane, Transform prefabs, string ballSkin)
+	{
+		GameControlScript hud = Hud (lane, UICamera ());
+		Camera main = Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true);
+		Camera dest = Cam ("DestCamera", new Vector3 (0, 3, 4), new Vector3 (20, 180, 0), 5f);
 		dest.gameObject.SetActive (false);
-		Obj ("LaunchBase", new Vector3 (0, 0, 1.5f)).AddComponent<SphereCollider> ().radius = 0.5f;
-		Obj ("Start", Vector3.zero);
 		lane.gameObject.AddComponent<AudioSource> ().clip = Clip<AudioClip> ("ball_rolling");
+		BallSetSelectionScript balls = hud.ballSelectUI.AddComponent<BallSetSelectionScript> ();
+		balls.bowlingScript = lane;
+		balls.balls = Skins (hud.ballSelectUI, true);
+		PinSetSelectionScript pins = hud.pinSelectUI.AddComponent<PinSetSelectionScript> ();
+		pins.bowlingScript = lane;
+		pins.pins = Skins (hud.pinSelectUI, false);
+		Wire (lane, "mainCamera", main, "destCamera", dest, "scoreDisplayScript", hud, "ballLifeTime", 6f, "followDistance", 8f,
+			"destCameraStartPos", dest.transform.position, "destCameraToPos", new Vector3 (0, 3, -4), "destCameraStatic", new Vector3 (0, 4, -6),
+			"activeObject", Ball (prefabs, 5f), "ballMaterials", Mats (ballSkin, 10), "startObject", Obj ("Start", Vector3.zero).transform,
+			"lauchBase", Collide (Obj ("LaunchBase", new Vector3 (0, 0, 1.5f)), 0.5f).transform,
+			"ControlLimitLine", Obj ("ControlLimitLine", new Vector3 (0, 0, -6)).transform,
+			"ballSelectingCamera", Cam ("BallSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f),
+			"pinSelectingCamera", Cam ("PinSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f),
+			"ballSetSelectionScript", balls, "pinSetSelectionScript", pins, "fireworkAll", Fireworks (lane, prefabs));
 	}
 
 	static void Bowling ()
@@ -449,14 +480,7 @@ public static class Scenes
 		lane.back_light = Add<Light> ("back_light", new Vector3 (0, 5, -14));
 		lane.back_light.gameObject.SetActive (false);
 
-		BowlingSetScript set = Add<BowlingSetScript> ("Pins", Vector3.zero);
-		set.gameObject.AddComponent<AudioSource> ();
-		set.bowlingScript = lane;
-		set.pinPrefab_high = Pin<BowlingPinScript> (prefabs, "Pin", 0.1f);
-		set.ballCreatedSound = Clip<AudioClip> ("pins_set");
-		SetSkins (set);
-		RackChildren (set.transform, 10, new Vector3 (0, 0, -14), set.StartLocs);
-		lane.bowlingSet = set;
+		lane.bowlingSet = PinSet<BowlingSetScript, BowlingPinScript> (lane, prefabs, 10, -14, 0.1f);
 
 		// The score table the lane writes into, and the firework that marks a strike or spare.
 		Transform hud = Obj ("HUD", ui).transform;
@@ -501,44 +525,11 @@ public static class Scenes
 	static void BowlingFun ()
 	{
 		Transform prefabs = Holder ();
-		Camera uiCam = UICamera ();
 		BowlingScript_fun lane = Add<BowlingScript_fun> ("BowlingFun", Vector3.zero);
-		GameControlScript hud = Hud (lane, uiCam);
-		Camera main, dest;
-		Lane (lane, out main, out dest);
-		lane.mainCamera = main;
-		lane.destCamera = dest;
-		lane.scoreDisplayScript = hud;
+		PlayLane (lane, prefabs, "ball");
 		lane.hasLowerFloor = false;
-		lane.ballLifeTime = 6f;
-		lane.followDistance = 8f;
-		lane.destCameraStartPos = dest.transform.position;
-		lane.destCameraToPos = new Vector3 (0, 3, -4);
-		lane.destCameraStatic = new Vector3 (0, 4, -6);
-		lane.activeObject = Ball (prefabs, 5f);
-		lane.ballMaterials = Mats ("ball", 10);
-		lane.startObject = GameObject.Find ("Start").transform;
-		lane.lauchBase = GameObject.Find ("LaunchBase").transform;
-		lane.ControlLimitLine = Obj ("ControlLimitLine", new Vector3 (0, 0, -6)).transform;
-		lane.ballSelectingCamera = Cam ("BallSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f);
-		lane.pinSelectingCamera = Cam ("PinSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f);
-		lane.ballSetSelectionScript = hud.ballSelectUI.AddComponent<BallSetSelectionScript> ();
-		lane.ballSetSelectionScript.bowlingScript = lane;
-		lane.ballSetSelectionScript.balls = Skins (hud.ballSelectUI, true);
-		lane.pinSetSelectionScript = hud.pinSelectUI.AddComponent<PinSetSelectionScript> ();
-		lane.pinSetSelectionScript.bowlingScript = lane;
-		lane.pinSetSelectionScript.pins = Skins (hud.pinSelectUI, false);
-
-		BowlingSetFunScript set = Add<BowlingSetFunScript> ("Pins", Vector3.zero);
-		set.gameObject.AddComponent<AudioSource> ();
-		set.bowlingScript = lane;
-		set.pinPrefab_high = Pin<BowlingPinScript_fun> (prefabs, "Pin");
-		set.pinPrefab_low = set.pinPrefab_high;
-		set.ballCreatedSound = Clip<AudioClip> ("pins_set");
-		SetSkins (set);
-		RackChildren (set.transform, 21, new Vector3 (0, 0, -11), set.StartLocs);
-		lane.bowlingSet = set;
-		lane.fireworkAll = Fireworks (lane, prefabs);
+		lane.bowlingSet = PinSet<BowlingSetFunScript, BowlingPinScript_fun> (lane, prefabs, 21, -11, 1f);
+		lane.bowlingSet.pinPrefab_low = lane.bowlingSet.pinPrefab_high;
 
 		// A sign over the lane with the first player's name.
 		PlayerNameScript sign = Add<PlayerNameScript> ("PlayerName", new Vector3 (0, 4, -16));
@@ -575,23 +566,10 @@ public static class Scenes
 	static void BowlingSpace ()
 	{
 		Transform prefabs = Holder ();
-		Camera uiCam = UICamera ();
 		BowlingScript_space lane = Add<BowlingScript_space> ("BowlingSpace", Vector3.zero);
-		GameControlScript hud = Hud (lane, uiCam);
-		Camera main, dest;
-		Lane (lane, out main, out dest);
-		lane.mainCamera = main;
-		lane.destCamera = dest;
-		lane.scoreDisplayScript = hud;
-		lane.ballLifeTime = 6f;
-		lane.followDistance = 8f;
+		PlayLane (lane, prefabs, "space_ball");
 		lane.forceDestCamFollowMode = 1200f;
 		lane.forceDestCamStaticMode = 300f;
-		lane.destCameraStartPos = dest.transform.position;
-		lane.destCameraToPos = new Vector3 (0, 3, -4);
-		lane.destCameraStatic = new Vector3 (0, 4, -6);
-		lane.activeObject = Ball (prefabs, 5f);
-		lane.ballMaterials = Mats ("space_ball", 10);
 		lane.ballMatScript = Add<BallMatsScript> ("BallMats", Vector3.zero);
 		lane.ballMatScript.mats = lane.ballMaterials;
 		lane.ballMatScript.effects = new GameObject[10];
@@ -599,27 +577,7 @@ public static class Scenes
 			lane.ballMatScript.effects [i] = Obj ("ball_effect_" + (i + 1), Vector3.zero);
 			lane.ballMatScript.effects [i].SetActive (false);
 		}
-		lane.startObject = GameObject.Find ("Start").transform;
-		lane.lauchBase = GameObject.Find ("LaunchBase").transform;
-		lane.ControlLimitLine = Obj ("ControlLimitLine", new Vector3 (0, 0, -6)).transform;
-		lane.ballSelectingCamera = Cam ("BallSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f);
-		lane.pinSelectingCamera = Cam ("PinSelectingCamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f);
-		lane.ballSetSelectionScript = hud.ballSelectUI.AddComponent<BallSetSelectionScript> ();
-		lane.ballSetSelectionScript.bowlingScript = lane;
-		lane.ballSetSelectionScript.balls = Skins (hud.ballSelectUI, true);
-		lane.pinSetSelectionScript = hud.pinSelectUI.AddComponent<PinSetSelectionScript> ();
-		lane.pinSetSelectionScript.bowlingScript = lane;
-		lane.pinSetSelectionScript.pins = Skins (hud.pinSelectUI, false);
-
-		BowlingSetScript set = Add<BowlingSetScript> ("Pins", Vector3.zero);
-		set.gameObject.AddComponent<AudioSource> ();
-		set.bowlingScript = lane;
-		set.pinPrefab_high = Pin<BowlingPinScript> (prefabs, "Pin");
-		set.ballCreatedSound = Clip<AudioClip> ("pins_set");
-		SetSkins (set);
-		RackChildren (set.transform, 10, new Vector3 (0, 0, -11), set.StartLocs);
-		lane.bowlingSet = set;
-		lane.fireworkAll = Fireworks (lane, prefabs);
+		lane.bowlingSet = PinSet<BowlingSetScript, BowlingPinScript> (lane, prefabs, 10, -11, 1f);
 
 		// The lower floor moves into place before play starts.
 		MoveLowerFloorScript floor = Add<MoveLowerFloorScript> ("LowerFloor", new Vector3 (0, -5, -10));
