@@ -9,7 +9,7 @@ public class BowlingPinScript : MonoBehaviour {
 	public BowlingSetScript bowlingSet;
 	public float fallDistance = 0.5f;
 	
-	private int pinNumber;
+	protected int pinNumber;
 	private Vector3 originalPos;
 	private bool isDown = false;
 	
@@ -33,9 +33,13 @@ public class BowlingPinScript : MonoBehaviour {
 		offset.y = 0;
 		if (Vector3.Dot(transform.up, Vector3.up) < 0.7f || offset.magnitude > fallDistance) {
 			isDown = true;
-			if (bowlingSet) {
-				bowlingSet.Reduce(pinNumber);
-			}
+			Reduce();
+		}
+	}
+	
+	protected virtual void Reduce() {
+		if (bowlingSet) {
+			bowlingSet.Reduce(pinNumber);
 		}
 	}
 }

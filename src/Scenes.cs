@@ -72,6 +72,9 @@ public static class Scenes
 		return cam;
 	}
 
+	// Behind the ball, looking down the lane toward -z.
+	static Camera LaneCamera () { return Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true); }
+
 	static Camera UICamera () { return Cam ("UICamera", ui + new Vector3 (0, 0, -10), Vector3.zero, 1f); }
 
 	static GameObject Collide (GameObject go, float radius)
@@ -294,7 +297,7 @@ public static class Scenes
 	static void MainMenu ()
 	{
 		Transform prefabs = Holder ();
-		Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true);
+		LaneCamera ();
 		UICamera ();
 		Transform root = Obj ("UI", ui).transform;
 
@@ -341,7 +344,7 @@ public static class Scenes
 	// ---- lanes ----
 
 	// The in-game HUD of the fun and space lanes.
-	static GameControlScript Hud (BaseBowlingScript lane, Camera uiCamera)
+	static GameControlScript Hud (BaseBowlingScript lane)
 	{
 		Transform root = Obj ("HUD", ui).transform;
 		GameControlScript hud = Add<GameControlScript> ("GameControl", ui, root);
@@ -352,7 +355,7 @@ public static class Scenes
 		hud.optionMenu = Obj ("optionMenu", ui + new Vector3 (0.45f, 0.2f, 0), root);
 		string[] options = { "settingButton", "selectBallButton", "selectPinButton", "helpButton", "backToMenuButton" };
 		for (int i = 0; i < options.Length; i++)
-			typeof(GameControlScript).GetField (options [i]).SetValue (hud, Label (options [i], hud.optionMenu.transform.position - new Vector3 (0, 0.15f * i, 0), hud.optionMenu.transform, options [i]).gameObject);
+			Wire (hud, options [i], Label (options [i], hud.optionMenu.transform.position - new Vector3 (0, 0.15f * i, 0), hud.optionMenu.transform, options [i]).gameObject);
 		hud.strike = Label ("strike", ui + new Vector3 (1.5f, 0.1f, 0), root, "STRIKE!").gameObject;
 		hud.spare = Label ("spare", ui + new Vector3 (1.5f, 0.1f, 0), root, "SPARE!").gameObject;
 		hud.gutter = Label ("gutter", ui + new Vector3 (1.5f, 0.1f, 0), root, "GUTTER").gameObject;
@@ -440,14 +443,15 @@ public static class Scenes
 	// What the fun and space lanes share: cameras, ball, launch base, HUD, selection screens, fireworks.
 	static void PlayLane (BaseBowlingScript lane, Transform prefabs, string ballSkin)
 	{
-		GameControlScript hud = Hud (lane, UICamera ());
-		Camera main = Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true);
+		UICamera ();
+		GameControlScript hud = Hud (lane);
+		Camera main = LaneCamera ();
 		Camera dest = Cam ("DestCamera", new Vector3 (0, 3, 4), new Vector3 (20, 180, 0), 5f);
 		dest.gameObject.SetActive (false);
 		lane.gameObject.AddComponent<AudioSource> ().clip = Clip<AudioClip> ("ball_rolling");
 		BallSetSelectionScript balls = hud.ballSelectUI.AddComponent<BallSetSelectionScript> ();
 		balls.bowlingScript = lane;
-		balls.balls = Skins (hud.ballSelectUI, true);
+		balls.pins = Skins (hud.ballSelectUI, true);
 		PinSetSelectionScript pins = hud.pinSelectUI.AddComponent<PinSetSelectionScript> ();
 		pins.bowlingScript = lane;
 		pins.pins = Skins (hud.pinSelectUI, false);
@@ -464,7 +468,7 @@ public static class Scenes
 	static void Bowling ()
 	{
 		Transform prefabs = Holder ();
-		Camera main = Cam ("Main Camera", new Vector3 (0, 6, 6), new Vector3 (30, 180, 0), 10f, true);
+		Camera main = LaneCamera ();
 		Camera uiCam = UICamera ();
 		BowlingScript lane = Add<BowlingScript> ("Bowling", Vector3.zero);
 		lane.mainCamera = main;
@@ -627,23 +631,12 @@ public static class Scenes
 		chase.target = ball.transform;
 		chase.dest = new Vector3 (0, 2, 20);
 		chase.SetToFollow (true);
-		if (rolling) {
-			FlickRolling flick = ball.AddComponent<FlickRolling> ();
-			flick.activeObject = ball;
-			flick.mainCamera = main;
-			flick.destCamera = dest;
-			flick.hitObjects = new GameObject[] { dashboard };
-			flick.start_kinematic = true;
-		} else {
-			Flick flick = ball.AddComponent<Flick> ();
-			flick.activeObject = ball;
-			flick.mainCamera = main;
-			flick.destCamera = dest;
-			flick.hitObjects = new GameObject[] { dashboard };
-			flick.start_kinematic = true;
+		Component flick = rolling ? (Component)ball.AddComponent<FlickRolling> () : ball.AddComponent<Flick> ();
+		Wire (flick, "activeObject", ball, "mainCamera", main, "destCamera", dest, "hitObjects", new GameObject[] { dashboard }, "start_kinematic", true);
+		if (!rolling) {
 			ShowAngle angle = Add<ShowAngle> ("AngleText", Vector3.zero);
 			angle.gameObject.AddComponent<GUIText> ();
-			angle.Display (flick.vertAngle);
+			angle.Display (((Flick)flick).vertAngle);
 		}
 	}
 
@@ -688,7 +681,7 @@ public static class Scenes
 			ButtonScript button = pin.AddComponent<ButtonScript> ();
 			button.controller = control;
 			button.targetCamera = cam;
-			typeof(PinSelectionControlScript).GetField ("pin_" + i).SetValue (control, pin.transform);
+			Wire (control, "pin_" + i, pin.transform);
 		}
 		control.pin_selected = Obj ("pin_selected", new Vector3 (0, -2, 0)).transform;
 		control.pin_selected.gameObject.AddComponent<MeshRenderer> ().materials = new Material[3];

@@ -50,8 +50,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		internal static bool Has (MonoBehaviour b, string name) { return Find (b.GetType (), name) != null; }
-
 		internal static void Call (MonoBehaviour b, string name, object arg)
 		{
 			MethodInfo m = Find (b.GetType (), name);

@@ -54,7 +54,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static void Label (Rect r, string text) { Record (text); }
 		public static void Label (Rect r, string text, GUIStyle style) { Record (text); }
 		public static bool Button (Rect r, string text) { return Press (text); }
 

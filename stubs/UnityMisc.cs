@@ -286,7 +286,6 @@ namespace UnityEngine
 
 		public Material[] materials { get { return (Material[])mats.Clone (); } set { mats = (Material[])value.Clone (); } }
 		public Material sharedMaterial { get { return mats.Length > 0 ? mats [0] : null; } set { if (mats.Length == 0) mats = new Material[1]; mats [0] = value; } }
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Bounds bounds { get { return new Bounds (transform.position, transform.lossyScale); } }
 	}
 

@@ -46,14 +46,7 @@ namespace UnityEngine
 				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static Object Instantiate (Object original) { return Instantiate (original, null); }
-
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
-		{
-			return Instantiate (original, (Transform t) => { t.position = position; t.rotation = rotation; });
-		}
-
-		static Object Instantiate (Object original, Action<Transform> place)
 		{
 			GameObject src = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object> ();
@@ -62,8 +55,8 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields ((Component)pair.Key, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (place != null)
-				place (copy.transform);
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			if (!Engine.building)
 				Engine.Wake (copy);
 			return map [original];
@@ -132,8 +125,6 @@ namespace UnityEngine
 		Transform trans;
 
 		public string tag = "Untagged";
-
-		public GameObject () : this ("New Game Object") { }
 
 		public GameObject (string name)
 		{

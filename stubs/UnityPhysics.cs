@@ -64,9 +64,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform;
-		public Rigidbody rigidbody;
-		public Collider collider;
-		public Vector3 relativeVelocity;
 	}
 
 	public class ConfigurableJoint : Component
@@ -151,15 +148,15 @@ namespace UnityEngine
 				if (struck.velocity.sqrMagnitude > 1e-6f)
 					struck.transform.rotation = Quaternion.FromToRotation (Vector3.up, struck.velocity.normalized);
 			}
-			Send (a.gameObject, b, rel);
-			Send (b.gameObject, a, -rel);
+			Send (a.gameObject, b);
+			Send (b.gameObject, a);
 		}
 
-		static void Send (GameObject to, Collider other, Vector3 rel)
+		static void Send (GameObject to, Collider other)
 		{
 			if (to.destroyed || other.destroyed)
 				return;
-			var c = new Collision { gameObject = other.gameObject, transform = other.transform, rigidbody = other.gameObject.rigidbody, collider = other, relativeVelocity = rel };
+			var c = new Collision { gameObject = other.gameObject, transform = other.transform };
 			to.SendMessage ("OnCollisionEnter", c);
 		}
 
@@ -179,7 +176,7 @@ namespace UnityEngine
 				if (t0 < 0 || t0 > distance || t0 >= best)
 					continue;
 				best = t0;
-				hit = new RaycastHit { transform = c.transform, collider = c, point = ray.GetPoint (t0), distance = t0 };
+				hit = new RaycastHit { transform = c.transform };
 			}
 			return best < float.MaxValue;
 		}
