@@ -148,6 +148,35 @@ public class ScoreCalcTests
 		Assert.Equal ("Player 3", calc.GetPromptPlayer ());
 	}
 
+	// A finished player is skipped: when the one still playing (bonus balls after a strike in the
+	// tenth) ends a turn and every other seat has finished, the turn comes back to that player.
+	[Theory]
+	[InlineData (ScoreCalc.PlayerMode.ThreePlayerMode)]
+	[InlineData (ScoreCalc.PlayerMode.FourPlayerMode)]
+	public void TurnsSkipEveryFinishedPlayer (ScoreCalc.PlayerMode mode)
+	{
+		ScoreCalc calc = Calc (mode);
+		Player[] seats = mode == ScoreCalc.PlayerMode.ThreePlayerMode
+			? new[] { calc.GetPlayer1 (), calc.GetPlayer2 (), calc.GetPlayer3 () }
+			: new[] { calc.GetPlayer1 (), calc.GetPlayer2 (), calc.GetPlayer3 (), calc.GetPlayer4 () };
+		int fallen;
+		string name;
+		Player turn = calc.GetNextPlayer ();
+		for (int frame = 0; frame < 10; frame++)
+			foreach (Player p in seats) {
+				Assert.Same (p, turn);
+				bool strike = p == seats [0] && frame == 9;
+				calc.CalResult (p, strike ? 0 : 3, out fallen, out name);
+				if (!strike)
+					calc.CalResult (p, 1, out fallen, out name);
+				turn = calc.GetNextPlayer ();
+			}
+		Assert.Same (seats [0], turn);                       // the tenth's bonus balls
+		calc.CalResult (turn, 0, out fallen, out name);      // first bonus ball: a strike
+		Assert.False (calc.IsAllEnd ());
+		Assert.Same (seats [0], calc.GetNextPlayer ());
+	}
+
 	[Theory]
 	[InlineData (ScoreCalc.PlayerMode.SingleMode)]
 	[InlineData (ScoreCalc.PlayerMode.CPUMode)]
