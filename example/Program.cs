@@ -1,5 +1,6 @@
-// The host: loads scene 0 (or the scene named on the command line), then reads commands, one a
-// line, from standard input and prints what each did. See DESIGN.md, "The host: example/".
+// The host: starts at scene 0 as the game does, then loads the scene named on the command line, if
+// any; reads commands, one a line, from standard input and prints what each did. See DESIGN.md,
+// "The host: example/".
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -17,7 +18,9 @@ static class Program
 		CultureInfo.DefaultThreadCurrentCulture = Inv;
 		CultureInfo.CurrentCulture = Inv;
 		string scene = args.Length > 0 ? args [0] : Scenes.Names [0];
-		EngineHost.Start (Scenes.Names, Scenes.Build, scene);
+		EngineHost.Start (Scenes.Names, Scenes.Build, Scenes.Names [0]);
+		if (scene != Scenes.Names [0])
+			EngineHost.Load (scene);
 		Console.WriteLine ("loaded " + scene);
 		string line;
 		while (!EngineHost.Quitting && (line = Console.ReadLine ()) != null) {

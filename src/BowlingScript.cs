@@ -915,8 +915,8 @@ public class BowlingScript : BaseBowlingScript
 		string cell_name;
 		
 		for (int i = 0; i <= frameNumber; i++) {
-			// A frame whose first ball has not yet been rolled is skipped, so empty frames are
-			// never drawn.
+			// A frame whose first ball has not yet been rolled is skipped while the game goes on, so
+			// empty frames are never drawn; at the end the last frame is drawn.
 			if (i == frameNumber && isFirstBall && !isEndGame) {
 				continue;
 			}

@@ -24,13 +24,6 @@ public class MainMenuScript : MonoBehaviour {
 	private bool hasThrown = false;
 	private float nextTime;
 	
-	void Awake () {
-		GameObject obj = GameObject.Find("Manager");
-		if (obj) {
-			manager = obj.GetComponent<Manager>();
-		}
-	}
-	
 	void Start () {
 		UIEventListener.Get(gameModeButton).onClick += gameModeButtonPressed;
 		UIEventListener.Get(settingsButton).onClick += settingsButtonPressed;

@@ -160,10 +160,7 @@ public class Manager : MonoBehaviour {
 	// ---- Device ----
 	
 	public bool IsIpad() {
-		return iPhoneSettings.generation == iPhoneGeneration.iPad1Gen ||
-			iPhoneSettings.generation == iPhoneGeneration.iPad2Gen ||
-			iPhoneSettings.generation == iPhoneGeneration.iPad3Gen ||
-			Screen.width >= 768;
+		return iPhoneSettings.generation == iPhoneGeneration.iPad1Gen || Screen.width >= 768;
 	}
 	
 	public bool IsHighResolution() {

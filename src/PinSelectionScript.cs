@@ -11,21 +11,7 @@ public class PinSelectionScript : MonoBehaviour {
 	public GameObject checkMark;
 	
 	public void Init() {
-		int[] ids = new int[10];
-		GameObject obj = GameObject.Find("Manager");
-		Manager manager = obj ? obj.GetComponent<Manager>() : null;
-		bool on;
-		if (manager) {
-			if (isBall) {
-				manager.GetBallMatIds(ids);
-			} else {
-				manager.GetPinMatIds(ids);
-			}
-			on = ids[skinIndex] == 1;
-		} else {
-			on = PlayerPrefs.GetInt(GetKey(), 1) == 1;
-		}
-		ShowState(on);
+		ShowState(PlayerPrefs.GetInt(GetKey(), 1) == 1);
 	}
 	
 	// The selection screen is switched on with all its children, so the mark is set again here.

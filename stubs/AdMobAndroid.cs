@@ -2,21 +2,12 @@
 using UnityEngine;
 
 public enum AdMobAndroidAd {
-	phone320x50,
-	tablet300x250,
-	tablet468x60,
-	tablet728x90,
 	smartBanner
 }
 
 public enum AdMobAdPlacement {
-	TopLeft,
 	TopCenter,
-	TopRight,
-	Centered,
-	BottomLeft,
-	BottomCenter,
-	BottomRight
+	BottomCenter
 }
 
 public static class AdMobAndroid {

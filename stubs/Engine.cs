@@ -95,6 +95,16 @@ namespace UnityEngine
 
 		static bool Live (Behaviour b) { return !b.destroyed && b.enabledValue && b.go.activeInHierarchy; }
 
+		// Start, once, before a behaviour's first Update or the first input it gets.
+		internal static void StartPending (IEnumerable<Behaviour> list)
+		{
+			foreach (Behaviour b in list)
+				if (b is MonoBehaviour && b.awoken && !b.started && Live (b)) {
+					b.started = true;
+					Call ((MonoBehaviour)b, "Start", null);
+				}
+		}
+
 		// One frame of a fixed 0.02 s, scaled by Time.timeScale.
 		internal static void Step ()
 		{
@@ -103,11 +113,7 @@ namespace UnityEngine
 			foreach (Behaviour b in behaviours.ToArray ())
 				if (b is MonoBehaviour && b.awoken && Live (b))
 					live.Add ((MonoBehaviour)b);
-			foreach (MonoBehaviour b in live)
-				if (!b.started && Live (b)) {
-					b.started = true;
-					Call (b, "Start", null);
-				}
+			StartPending (live);
 			if (Time.deltaTime > 0) {
 				foreach (MonoBehaviour b in live)
 					if (Live (b))

@@ -49,6 +49,7 @@ namespace UnityEngine
 			GameObject go = GameObject.Find (name);
 			if (!go)
 				return false;
+			Engine.StartPending (Engine.behaviours.ToArray ());
 			go.SendMessage ("OnClick");
 			Engine.Step ();
 			return true;
@@ -62,6 +63,7 @@ namespace UnityEngine
 			UILabel label = go.GetComponentInChildren<UILabel> ();
 			if (label != null)
 				label.text = text;
+			Engine.StartPending (Engine.behaviours.ToArray ());
 			go.SendMessage ("OnSubmit");
 			Engine.Step ();
 			return true;
@@ -195,7 +197,11 @@ namespace UnityEngine
 			GameObject go = FindAny (name);
 			if (!go)
 				return name + ": not found";
-			return string.Format ("{0}: {1}, position {2}, scale {3}, up {4}", PathOf (go.transform), go.activeInHierarchy ? "active" : "inactive", go.transform.position, go.transform.localScale, go.transform.up);
+			string s = string.Format ("{0}: {1}, position {2}, scale {3}, up {4}, forward {5}", PathOf (go.transform), go.activeInHierarchy ? "active" : "inactive", go.transform.position, go.transform.localScale, go.transform.up, go.transform.forward);
+			Renderer r = go.GetComponent<Renderer> ();
+			if (r)
+				s += ", materials " + string.Join (", ", Array.ConvertAll (r.materials, m => m ? m.name : "none"));
+			return s;
 		}
 	}
 }

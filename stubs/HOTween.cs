@@ -23,7 +23,7 @@ namespace Holoville.HOTween
 	{
 		static readonly List<Tweener> tweens = new List<Tweener> ();
 
-		public static void Init (bool permanentInstance, bool renameInstance, bool allowEditorTweens) { }
+		public static void Init (bool a, bool b, bool c) { }
 
 		public static Tweener To (object target, float duration, string property, object value)
 		{

@@ -7,15 +7,13 @@ namespace UnityEngine
 {
 	public class GUIStyle
 	{
-		public string name;
-		public GUIStyle (string name) { this.name = name; }
 	}
 
 	public class GUISkin : Object
 	{
 		public Font font;
-		public GUIStyle FindStyle (string style) { return new GUIStyle (style); }
-		public GUIStyle GetStyle (string style) { return new GUIStyle (style); }
+		public GUIStyle FindStyle (string style) { return new GUIStyle (); }
+		public GUIStyle GetStyle (string style) { return new GUIStyle (); }
 	}
 
 	public sealed class GUILayoutOption
@@ -72,7 +70,7 @@ namespace UnityEngine
 		public static void EndVertical () { }
 		public static void BeginHorizontal () { }
 		public static void EndHorizontal () { }
-		public static void Space (float pixels) { }
+		public static void Space (float size) { }
 		public static GUILayoutOption Width (float w) { return new GUILayoutOption (); }
 		public static void Label (string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record (text); }
 		public static bool Button (string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Press (text); }

@@ -1,5 +1,5 @@
 // Plain stand-in for the Unity engine's math types (Vector2/3, Quaternion, Mathf, Random, Rect,
-// Color, Ray, Bounds): only the members the game's scripts and the other stand-ins call.
+// Ray, Bounds): only the members the game's scripts and the other stand-ins call.
 using System;
 
 namespace UnityEngine
@@ -15,9 +15,6 @@ namespace UnityEngine
 		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
-		public override bool Equals (object o) { return o is Vector2 && this == (Vector2)o; }
-		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode (); }
-		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -102,8 +99,6 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross (u, v);
 			return v + q.w * t + Vector3.Cross (u, t);
 		}
-
-		public override string ToString () { return string.Format ("({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w); }
 	}
 
 	public static class Mathf
@@ -111,35 +106,29 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int f) { return Math.Abs (f); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
 		public static float Atan (float f) { return (float)Math.Atan (f); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 
 		// Critically damped spring, as Unity documents it.
-		public static float SmoothDamp (float current, float target, ref float currentVelocity, float smoothTime)
+		public static float SmoothDamp (float from, float to, ref float speed, float time)
 		{
-			smoothTime = Max (0.0001f, smoothTime);
-			float omega = 2f / smoothTime, dt = Time.deltaTime;
+			time = Max (0.0001f, time);
+			float omega = 2f / time, dt = Time.deltaTime;
 			float x = omega * dt, exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = current - target, temp = (currentVelocity + omega * change) * dt;
-			currentVelocity = (currentVelocity - omega * temp) * exp;
-			float output = target + (change + temp) * exp;
-			if (target - current > 0f == output > target) {
-				output = target;
-				currentVelocity = dt > 0 ? (output - target) / dt : 0;
+			float change = from - to, temp = (speed + omega * change) * dt;
+			speed = (speed - omega * temp) * exp;
+			float output = to + (change + temp) * exp;
+			if (to - from > 0f == output > to) {
+				output = to;
+				speed = dt > 0 ? (output - to) / dt : 0;
 			}
 			return output;
 		}
@@ -179,6 +168,6 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -64,7 +64,7 @@ namespace UnityEngine
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
-	public enum iPhoneGeneration { Unknown, iPad1Gen, iPhone4, iPad2Gen, iPad3Gen }
+	public enum iPhoneGeneration { Unknown, iPad1Gen, iPhone4 }
 
 	public static class iPhoneSettings
 	{
@@ -210,7 +210,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public float depth;
 
 		public static Camera main {
 			get {
@@ -282,7 +281,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] mats = new Material[] { null };
-		public bool enabled = true;
 
 		public Material[] materials { get { return (Material[])mats.Clone (); } set { mats = (Material[])value.Clone (); } }
 		public Material sharedMaterial { get { return mats.Length > 0 ? mats [0] : null; } set { if (mats.Length == 0) mats = new Material[1]; mats [0] = value; } }

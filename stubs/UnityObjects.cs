@@ -8,9 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[AttributeUsage (AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class Object
 	{
 		string objName = "";
@@ -91,7 +88,7 @@ namespace UnityEngine
 			Assembly engine = typeof(Object).Assembly;
 			for (Type t = from.GetType (); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					bool serialized = t.Assembly == engine || f.IsPublic || f.IsDefined (typeof(SerializeField), false);
+					bool serialized = t.Assembly == engine || f.IsPublic;
 					if (!serialized || f.IsInitOnly || f.IsDefined (typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom (f.FieldType))
 						continue;
 					f.SetValue (to, Remap (f.GetValue (from), map));
@@ -236,11 +233,9 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool active { get { return go.active; } set { go.active = value; } }
 		public T GetComponent<T> () where T : class { return go.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
-		public T GetComponentInChildren<T> () where T : class { return go.GetComponentInChildren<T> (); }
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public AudioSource audio { get { return go.audio; } }

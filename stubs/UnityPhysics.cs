@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum CollisionDetectionMode { Continuous, ContinuousDynamic }
 
 	public class Rigidbody : Component
 	{

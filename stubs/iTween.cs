@@ -16,7 +16,6 @@ public class iTween
 		public GameObject go;
 		public bool scale;
 		public Vector3[] points;
-		public Vector3? scaleFrom, scaleTo, scaleBy, x_y;
 		public Hashtable args;
 		public float start, time;
 		public bool begun;
@@ -139,9 +138,9 @@ public class iTweenPath : MonoBehaviour
 
 	void OnEnable () { paths [pathName] = this; }
 
-	public static Vector3[] GetPath (string requestedName)
+	public static Vector3[] GetPath (string name)
 	{
 		iTweenPath p;
-		return paths.TryGetValue (requestedName, out p) ? p.nodes.ToArray () : new Vector3[0];
+		return paths.TryGetValue (name, out p) ? p.nodes.ToArray () : new Vector3[0];
 	}
 }

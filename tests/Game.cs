@@ -6,19 +6,22 @@ using UnityEngine;
 public static class Game
 {
 	static int runs;
+	static string made;
 
-	// Points PLAYERPREFS at a new empty temp file, unless keep is set and one is already in use.
+	static Game () { AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (made != null) File.Delete (made); }; }
+
+	// Points PLAYERPREFS at a new empty temp file of the tests' own, unless keep is set and the tests
+	// already made one. Only that file is ever deleted, never one the user pointed PLAYERPREFS at.
 	public static void UsePrefs (bool keep = false)
 	{
-		if (keep && Environment.GetEnvironmentVariable ("PLAYERPREFS") != null)
+		if (keep && made != null)
 			return;
-		string old = Environment.GetEnvironmentVariable ("PLAYERPREFS");
-		if (old != null)
-			File.Delete (old);
+		if (made != null)
+			File.Delete (made);
 		// A new name each time, so PlayerPrefs reads it afresh.
-		string path = Path.Combine (Path.GetTempPath (), "bowling-prefs-" + (++runs) + ".txt");
-		File.Delete (path);
-		Environment.SetEnvironmentVariable ("PLAYERPREFS", path);
+		made = Path.Combine (Path.GetTempPath (), "bowling-prefs-" + Environment.ProcessId + "-" + (++runs) + ".txt");
+		File.Delete (made);
+		Environment.SetEnvironmentVariable ("PLAYERPREFS", made);
 	}
 
 	// Starts the game as a player does, at MainScreen (which brings the Manager), then loads the

@@ -120,8 +120,6 @@ public class LaneTests
 		EngineHost.Frame ();
 		Assert.False (EndWindowShows ());
 		Ball (lane, 6);
-		Assert.Equal ("X|X|4", Tenth ());
-		Assert.Equal ("24", Cell ("total_10"));
 		Assert.Equal ("67", Cell ("total_all"));
 		EngineHost.Frame ();
 		Assert.True (EndWindowShows ());
@@ -138,8 +136,6 @@ public class LaneTests
 		BowlingScript lane = ClassicAtTenthFrame ();
 		Ball (lane, 4);
 		Ball (lane, 2);
-		Assert.Equal ("6|2|", Tenth ().Trim ());
-		Assert.Equal ("8", Cell ("total_all"));
 		EngineHost.Frame ();
 		Assert.True (EndWindowShows ());
 
@@ -161,19 +157,22 @@ public class LaneTests
 		Assert.Equal ("8", texts [texts.IndexOf ("Total score : ", highest) + 1]);
 	}
 
-	// The last ball of the tenth frame shows in its box, whatever it was.
+	// The last ball of the tenth frame shows in its box, whatever it was; an open tenth frame has
+	// no third ball.
 	[Theory]
 	[InlineData (new[] { 4, 0, 5 }, "6|/|5", "15")]
 	[InlineData (new[] { 4, 0, 0 }, "6|/|X", "20")]
 	[InlineData (new[] { 0, 4, 0 }, "X|6|/", "20")]
 	[InlineData (new[] { 0, 4, 1 }, "X|6|3", "19")]
 	[InlineData (new[] { 0, 0, 0 }, "X|X|X", "30")]
+	[InlineData (new[] { 0, 0, 6 }, "X|X|4", "24")]
+	[InlineData (new[] { 4, 2 }, "6|2|", "8")]
 	public void ClassicTenthFrameShowsEveryBall (int[] standing, string marks, string total)
 	{
 		BowlingScript lane = ClassicAtTenthFrame ();
 		foreach (int s in standing)
 			Ball (lane, s);
-		Assert.Equal (marks, Tenth ());
+		Assert.Equal (marks, Tenth ().Trim ());
 		Assert.Equal (total, Cell ("total_all"));
 		NoExceptions ();
 	}

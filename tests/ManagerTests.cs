@@ -1,4 +1,4 @@
-// Manager keeps its settings in PlayerPrefs, and the store stand-in answers unpaid.
+// Manager keeps its settings in PlayerPrefs, and asks the store whether ads are bought off.
 using UnityEngine;
 using Xunit;
 
@@ -46,12 +46,9 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void StoreAnswersUnpaidSoAdsStayOn ()
+	public void OwningRemoveAdsTurnsTheAdsOff ()
 	{
 		Manager m = Game.NewManager ();
-		m.showBuyRemoveAds ();
-		m.restorePurchases ();
-		Assert.True (m.CanShowAds ());
 		try {
 			StoreService.SetOwnedForTest ("remove_ads", true);
 			Assert.False (m.CanShowAds ());

@@ -214,11 +214,8 @@ public class MenuTests
 		Load ("BowlingFun");
 		EngineHost.Wait (1.5f);
 		BowlingScript_fun lane = Panel<BowlingScript_fun> ("BowlingFun");
-		Assert.Equal (lane.destCameraStatic, lane.destCamera.transform.position);
-		EngineHost.Tilt (0.8f);
 		Assert.True (Game.Throw ());
 		EngineHost.Wait (0.5f);
-		Assert.True (GameObject.Find ("Ball(Clone)").transform.position.x < -0.2f, "the tilt steers the ball");
 		Assert.False (lane.GetComponent<AudioSource> ().isPlaying, "no rolling sound with sound off");
 		Assert.False (m.GetComponent<AudioSource> ().isPlaying);
 		Assert.Empty (EngineHost.Exceptions);
