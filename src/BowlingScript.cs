@@ -1176,6 +1176,7 @@ public class BowlingScript : BaseBowlingScript
 					}
 				} else {
 					// or else we exit this kick sequence
+					isBegan = false;
 					return;
 				}
 			}

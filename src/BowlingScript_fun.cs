@@ -150,16 +150,15 @@ public class BowlingScript_fun : BaseBowlingScript
       hitPin = hit;
     }
     /// <summary>
-    /// Counts standing pins (1 in pins) whose 1-based number occurs as a substring of the pattern.
-    /// The check is textual, so pin 1 also matches any pattern containing "10". Only the first ten
-    /// entries of pins are read.
+    /// Counts standing pins (1 in pins) whose 1-based number is one of the pattern's numbers. Only
+    /// the first ten entries of pins are read.
     /// </summary>
     public int countMatched(int[] pins){
       int cnt = 0;
       for (int i = 0 ; i < 10 ; i ++){
         if (pins[i] == 1){
           string temp = string.Empty + (i + 1);
-          if (pattern.Contains(temp)){
+          if (("," + pattern + ",").Contains("," + temp + ",")){
             cnt += 1;
           }
         }
@@ -649,7 +648,7 @@ public class BowlingScript_fun : BaseBowlingScript
             }
             key = "cell_" + 10 + "_3";
             scoreDisplayScript.SetCellValue (key, "/");
-          } else if (player.Scores [i].scores == -1 && player.Scores [i].firstBall > 0) {
+          } else if (player.Scores [i].scores == -1 && !player.isFirstBall) {
             key = "cell_" + 10 + "_2";
             if (player.Scores [i].firstBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
@@ -730,9 +729,9 @@ public class BowlingScript_fun : BaseBowlingScript
           scoreDisplayScript.SetCellValue (key, string.Empty + scoreCalc.SumScores (player, i));
         }
       }
-      // Every frame with a known score adds its value here, including the bonus-ball indexes 10
-      // and 11.
-      if (player.Scores [i].scores != -1) {
+      // Every frame with a known score adds its value here; the bonus-ball indexes 10 and 11 are
+      // already counted in frame 10.
+      if (player.Scores [i].scores != -1 && i < 10) {
         player.totalScore += player.Scores [i].scores;
       }
     }
@@ -1118,7 +1117,7 @@ public class BowlingScript_fun : BaseBowlingScript
 
         // Too flat or backward swipes cancel. Any other angle is then clamped to the range
         // limitMinAngle to limitMaxAngle.
-        if (angle < noActionHorizontalAngle || angle > 90 + noActionHorizontalAngle) {
+        if (angle < noActionHorizontalAngle || angle > 180 - noActionHorizontalAngle) {
           isBegan = false;
           return;          
         }

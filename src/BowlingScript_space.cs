@@ -165,7 +165,7 @@ public class BowlingScript_space : BaseBowlingScript
 		}
 		
 		/// <summary>
-		/// Counts standing pins whose number appears as text in the pattern. For example, pins 6
+		/// Counts standing pins whose number is one of the pattern's numbers. For example, pins 6
 		/// and 10 standing against "6,9,10" gives 2. A pins array shorter than 10 throws.
 		/// </summary>
 		public int countMatched(int[] pins) {
@@ -173,7 +173,7 @@ public class BowlingScript_space : BaseBowlingScript
 			for (int i=0;i<10;i++) {
 				if (pins[i] == 1) {
 					string pinStr = string.Empty+(i+1);
-					if (this.pattern.Contains(pinStr)) {
+					if ((","+this.pattern+",").Contains(","+pinStr+",")) {
 						count++;
 					}
 				}
@@ -763,7 +763,7 @@ public class BowlingScript_space : BaseBowlingScript
 						}
 						cellId = "cell_"+10+"_3";
 						scoreDisplayScript.SetCellValue(cellId, "/");
-					} else if (player.Scores[k].scores == -1 && player.Scores[k].firstBall > 0) {
+					} else if (player.Scores[k].scores == -1 && !player.isFirstBall) {
 						cellId = "cell_"+10+"_2";
 						if( player.Scores[k].firstBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
@@ -851,7 +851,7 @@ public class BowlingScript_space : BaseBowlingScript
 				}
 			}
 			
-			if (player.Scores[k].scores != -1) {
+			if (player.Scores[k].scores != -1 && k < 10) {
 				player.totalScore += player.Scores[k].scores;
 			}
 		}
@@ -1320,7 +1320,7 @@ public class BowlingScript_space : BaseBowlingScript
 				}
 
 				// Check horizontal like one of bowling screen
-				if (angle < noActionHorizontalAngle || angle > 90f + noActionHorizontalAngle) {
+				if (angle < noActionHorizontalAngle || angle > 180f - noActionHorizontalAngle) {
 					isBegan = false;
 					return;
 				}

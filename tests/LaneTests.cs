@@ -177,6 +177,31 @@ public class LaneTests
 		NoExceptions ();
 	}
 
+	// On the fun and space lanes a tenth-frame strike's bonus balls count once, in frame ten, and a
+	// gutter as the first of them shows at once.
+	[Theory]
+	[InlineData ("BowlingFun")]
+	[InlineData ("BowlingSpace")]
+	public void TenthFrameStrikeBonusBallsCountOnceOnTheFunAndSpaceLanes (string lane)
+	{
+		Game.Start (lane);
+		EngineHost.Wait (0.1f);
+		BaseBowlingScript script = Find (lane).GetComponent<BaseBowlingScript> ();
+		foreach (int standing in new[] { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 0, 10, 6 }) {
+			if (lane == "BowlingFun")
+				((BowlingScript_fun)script).bowlingSet.Count = standing;
+			else
+				((BowlingScript_space)script).bowlingSet.Count = standing;
+			script.RefreshResult ();
+			script.FillScoreUI ();
+			if (standing == 10 && Cell ("cell_10_1") == "X")
+				Assert.Equal ("X|-|", Tenth ().Trim ());
+		}
+		Assert.Equal ("X|-|4", Tenth ());
+		Assert.Equal (new[] { "14", "14" }, new[] { Cell ("total_10"), Cell ("total_all") });
+		NoExceptions ();
+	}
+
 	// A strike on the classic lane: the view goes to the pins, the firework fires its strike
 	// variant while it shows them, then the main camera comes back and the next ball waits.
 	[Fact]
@@ -263,8 +288,8 @@ public class LaneTests
 		NoExceptions ();
 	}
 
-	// A swipe too short, too slow or, on the fun lane, too flat leaves the ball waiting; the
-	// classic lane drops only short and slow ones, and throws a flat one sideways.
+	// A swipe too short, too slow or too flat, to the right or to the left, leaves the ball waiting;
+	// on the fun lane a left swipe just steep enough throws, as its mirror image does.
 	[Fact]
 	public void SwipesTooShortTooSlowOrTooFlatDoNotThrow ()
 	{
@@ -277,12 +302,14 @@ public class LaneTests
 			EngineHost.Wait (0.5f);
 			Assert.True (Ready (), lane);
 			EngineHost.Swipe (p.x, p.y, p.x + 300, p.y + 55, 0.3f); // flat
+			EngineHost.Swipe (p.x, p.y, p.x - 300, p.y + 55, 0.3f);
 			EngineHost.Wait (0.5f);
-			Transform ball = Find ("Ball(Clone)").transform;
-			if (lane == "BowlingFun")
-				Assert.True (Ready ());
-			else
-				Assert.True (ball.position.x < -1 && ball.position.z < -1);
+			Assert.True (Ready (), lane);
+			if (lane == "BowlingFun") {
+				EngineHost.Swipe (p.x, p.y, p.x - 300, p.y + 65, 0.3f);
+				EngineHost.Wait (0.5f);
+				Assert.True (Find ("Ball(Clone)").transform.position.z < -1);
+			}
 			NoExceptions ();
 		}
 	}

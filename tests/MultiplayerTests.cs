@@ -173,12 +173,14 @@ public class MultiplayerTests
 		Assert.Empty (EngineHost.Exceptions);
 	}
 
-	// The computer aims at the pin its pattern table picks for the pins left: the ball's line, from
-	// the start to the rack, ends within the aim's jitter (one unit) of that pin.
+	// The computer aims at the pin its pattern table picks for the pins left, matching whole pin
+	// numbers (the lane logs its pick): the ball's line, from the start to the rack, ends within the
+	// aim's jitter (one unit) of that pin.
 	[Theory]
 	[InlineData (Manager.CPUMode.HardToWin, new int[0], 1)]                   // full rack: head pin
 	[InlineData (Manager.CPUMode.Challenging, new[] { 7 }, 7)]
 	[InlineData (Manager.CPUMode.HardToWin, new[] { 10 }, 10)]
+	[InlineData (Manager.CPUMode.HardToWin, new[] { 1, 6 }, 3)]               // whole numbers: "10" is not pin 1
 	public void TheComputerAimsAtThePinItsTablePicks (Manager.CPUMode level, int[] standing, int target)
 	{
 		Open ("BowlingFun", ScoreCalc.PlayerMode.CPUMode, level);
@@ -191,8 +193,19 @@ public class MultiplayerTests
 				if (System.Array.IndexOf (standing, pin) < 0)
 					set.Reduce (pin - 1);                                     // the rack the lane counts
 		Assert.True (Shown ("tapToPlayButton"));
-		EngineHost.Click ("tapToPlayButton");
-		EngineHost.Wait (0.5f);
+		var log = new System.IO.StringWriter ();
+		System.IO.TextWriter err = System.Console.Error;
+		Debug.quiet = false;
+		System.Console.SetError (log);
+		try {
+			EngineHost.Click ("tapToPlayButton");
+			EngineHost.Wait (0.5f);
+		} finally {
+			System.Console.SetError (err);
+			Debug.quiet = true;
+		}
+		if (standing.Length > 0)                             // the pick the lane logs
+			Assert.Contains ("Target pin: " + target + System.Environment.NewLine, log.ToString ());
 		Transform ball = GameObject.Find ("Ball(Clone)").transform;
 		Vector3 v = ball.rigidbody.velocity;
 		Vector3 aim = set.getPinLoc (target);
