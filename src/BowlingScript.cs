@@ -547,7 +547,11 @@ public class BowlingScript : BaseBowlingScript
 		// frame is due, OnGUI rebuilds the rack instead.
 		if(!needNewFrame) bowlingSet.StablisePins();
 		FillScore ();
-		if (isEndGame && manager) { manager.SaveBowlingScore (totalScore); manager.SubmitAchievement (totalStrike); }
+		if (isEndGame && manager) {
+			manager.SubmitScore (totalScore);
+			manager.SubmitAchievement (totalStrike);
+			manager.SaveBowlingScore (totalScore);
+		}
 	}
 
 	private void CalResult ()

@@ -212,7 +212,7 @@ public class GameControlScript : MonoBehaviour
 	{
 		// Escape closes the current overlay; on the playing screen it opens the quit dialog.
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			if (curScreen == CurrentScreen.PlayerScreen) {
+			if (curScreen == CurrentScreen.PlayerScreen && backToMenu.transform.position != backToMenuShowPos) {
 				backToMenuButtonPressed (null);
 			} else if (curScreen == CurrentScreen.HelpScreen) {
 				backFromHelp ();
@@ -309,8 +309,8 @@ public class GameControlScript : MonoBehaviour
 		showTrianglePin(false);
 		showPauseButton (false);
 		// Remembers whether tap-to-play was visible before hiding, so Resume can restore it in
-		// multiplayer. Calling HideAll twice in a row loses that, since the first call already set
-		// the flag to false.
+		// multiplayer. Calling HideAll twice in a row would lose that, since the first call already
+		// set the flag to false, so Escape leaves an open quit dialog as it is.
 		hideContinue = tapToPlayButton_shown?false:true ;
 		hideScoreTable (true, false);
 		showTapToPlayButton (false);

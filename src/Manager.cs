@@ -55,6 +55,10 @@ public class Manager : MonoBehaviour {
 		scoreCalc.SetPlayer2Name(name2);
 		scoreCalc.SetPlayer3Name(name3);
 		scoreCalc.SetPlayer4Name(name4);
+		
+		if (musicOn) {
+			PlayMusic();
+		}
 	}
 	
 	public ScoreCalc GetScoreCalc() {
@@ -81,6 +85,11 @@ public class Manager : MonoBehaviour {
 	public void SetMusic(bool flg) {
 		musicOn = flg;
 		PlayerPrefs.SetString("Music", flg ? "true" : "false");
+		if (flg) {
+			PlayMusic();
+		} else {
+			StopMusic();
+		}
 	}
 	
 	public void PlayMusic() {

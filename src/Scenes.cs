@@ -434,7 +434,9 @@ public static class Scenes
 	{
 		T set = Add<T> ("Pins", Vector3.zero);
 		set.gameObject.AddComponent<AudioSource> ();
-		Wire (set, "bowlingScript", lane, "pinPrefab_high", Pin<P> (prefabs, "Pin", pinMass), "ballCreatedSound", Clip<AudioClip> ("pins_set"));
+		// A new rack is made within a second, before the table has come in and a player is asked to
+		// tap.
+		Wire (set, "bowlingScript", lane, "pinPrefab_high", Pin<P> (prefabs, "Pin", pinMass), "ballCreatedSound", Clip<AudioClip> ("pins_set"), "newFrameWait", 1f);
 		SetSkins (set);
 		RackChildren (set.transform, count, new Vector3 (0, 0, headZ), (Vector3[])set.GetType ().GetField ("StartLocs").GetValue (set));
 		return set;
@@ -455,8 +457,10 @@ public static class Scenes
 		PinSetSelectionScript pins = hud.pinSelectUI.AddComponent<PinSetSelectionScript> ();
 		pins.bowlingScript = lane;
 		pins.pins = Skins (hud.pinSelectUI, false);
+		// The destination camera stops short of the rack, so that the slowest ball (the computer's)
+		// reaches it in its life.
 		Wire (lane, "mainCamera", main, "destCamera", dest, "scoreDisplayScript", hud, "ballLifeTime", 6f, "followDistance", 8f,
-			"destCameraStartPos", dest.transform.position, "destCameraToPos", new Vector3 (0, 3, -4), "destCameraStatic", new Vector3 (0, 4, -6),
+			"destCameraStartPos", dest.transform.position, "destCameraToPos", new Vector3 (0, 3, -2), "destCameraStatic", new Vector3 (0, 4, -6),
 			"activeObject", Ball (prefabs, 5f), "ballMaterials", Mats (ballSkin, 10), "startObject", Obj ("Start", Vector3.zero).transform,
 			"lauchBase", Collide (Obj ("LaunchBase", new Vector3 (0, 0, 1.5f)), 0.5f).transform,
 			"ControlLimitLine", Obj ("ControlLimitLine", new Vector3 (0, 0, -6)).transform,

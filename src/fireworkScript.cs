@@ -25,7 +25,8 @@ public class fireworkScript : MonoBehaviour {
 		if (spareEffect) {
 			spareEffect.SetActive(isSpare);
 		}
-		if (audio && audio.clip) {
+		GameObject managerObj = GameObject.Find("Manager");
+		if (audio && audio.clip && managerObj && managerObj.GetComponent<Manager>().SoundFxOn()) {
 			audio.Play();
 		}
 	}

@@ -440,6 +440,7 @@ public class LaneTests
 		Game.Start ("Bowling");
 		Assert.InRange (Play (EndWindowShows), 11, 21);
 		Assert.Equal (Cell ("total_all"), EngineHost.GuiTexts [EngineHost.GuiTexts.IndexOf ("Total score : ") + 1]);
+		Assert.Equal (Cell ("total_all"), "" + LeaderboardService.LastScore);
 		Assert.True (EngineHost.Gui ("Menu"));
 		Assert.Equal ("MainScreen", Application.loadedLevelName);
 		NoExceptions ();

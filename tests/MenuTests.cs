@@ -204,7 +204,9 @@ public class MenuTests
 		EngineHost.Click ("tiltButton");
 		Assert.Equal (new[] { false, false, false, true }, On (s.noneButton, s.swipingButton, s.bothButton, s.tiltButton));
 		Assert.True (!m.isAllowedSwipe () && m.isAllowedTilt ());
+		Assert.True (m.GetComponent<AudioSource> ().isPlaying, "the music starts with the game");
 		EngineHost.Click ("musicButton");
+		Assert.False (m.GetComponent<AudioSource> ().isPlaying, "the music stops with its toggle");
 		EngineHost.Click ("soundFXButton");
 		EngineHost.Click ("cameraFollowButton");
 		Assert.False (m.MusicOn () || m.SoundFxOn ());

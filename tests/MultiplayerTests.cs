@@ -76,33 +76,43 @@ public class MultiplayerTests
 		Assert.Empty (EngineHost.Exceptions);
 	}
 
+	// Against the computer the computer throws each of its balls with no input after the tap, every
+	// turn ends, and the whole game reaches the results.
 	[Theory]
-	[InlineData (Manager.CPUMode.Easy)]
-	[InlineData (Manager.CPUMode.Challenging)]
-	[InlineData (Manager.CPUMode.HardToWin)]
-	public void TheComputerThrowsItsOwnFrameWithNoInput (Manager.CPUMode level)
+	[InlineData (Manager.CPUMode.Easy, "BowlingFun")]
+	[InlineData (Manager.CPUMode.Challenging, "BowlingFun")]
+	[InlineData (Manager.CPUMode.HardToWin, "BowlingSpace")]
+	public void TheComputerThrowsItsOwnBallsWithNoInputToTheEndOfTheGame (Manager.CPUMode level, string lane)
 	{
-		Open ("BowlingSpace", ScoreCalc.PlayerMode.CPUMode, level);
-		Bowl ();
-		Bowl ();
-		Assert.Equal ("CPU", EngineHost.Label ("playerNameTurn"));
-		for (int ball = 0; ball < 2 && EngineHost.Label ("playerNameTurn") == "CPU"; ball++) {
-			Tap ();
-			Assert.True (GameObject.Find ("Ball(Clone)").rigidbody.velocity.z < -1); // rolling, untouched
-			EngineHost.Wait (16);
-			Assert.Equal ("CPU", EngineHost.Label ("player"));
-			Assert.NotEqual ("", EngineHost.Label ("cell_1_1").Trim ());
-		}
-		Assert.Equal ("Player 1", EngineHost.Label ("playerNameTurn"));
+		Open (lane, ScoreCalc.PlayerMode.CPUMode, level);
+		int cpuBalls = 0;
+		while (Shown ("tapToPlayButton"))
+			if (EngineHost.Label ("playerNameTurn") == "CPU") {
+				Tap ();
+				Assert.True (GameObject.Find ("Ball(Clone)").rigidbody.velocity.z < -1); // rolling, untouched
+				EngineHost.Wait (16);
+				cpuBalls++;
+			} else
+				Bowl ();
+		Assert.InRange (cpuBalls, 11, 21);
+		EngineHost.Wait (15);
+		Assert.NotNull (EngineHost.Label ("theWinnerName"));
 		Assert.Empty (EngineHost.Exceptions);
 	}
 
 	[Fact]
 	public void PauseMenuOpensEachOverlayAndEscapeClosesIt ()
 	{
-		Manager m = Open ("BowlingFun", ScoreCalc.PlayerMode.SingleMode);
+		Manager m = Open ("BowlingFun", ScoreCalc.PlayerMode.TwoPlayerMode);
 		BaseBowlingScript lane = GameObject.Find ("BowlingFun").GetComponent<BaseBowlingScript> ();
 		float hidden = X ("optionMenu");
+
+		// Escape twice on the playing screen asks once; no gives back the tap to play.
+		EngineHost.Key (KeyCode.Escape);
+		EngineHost.Key (KeyCode.Escape);
+		Assert.True (Shown ("backToMenu"));
+		EngineHost.Click ("noButton");
+		Tap ();
 
 		EngineHost.Click ("pauseButton");
 		EngineHost.Wait (1.5f);
