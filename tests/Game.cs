@@ -35,6 +35,22 @@ public static class Game
 			EngineHost.Load (scene);
 	}
 
+	// Runs play with the game's log on, and returns what it wrote to standard error.
+	public static string Logged (Action play)
+	{
+		var log = new StringWriter ();
+		TextWriter err = Console.Error;
+		Debug.quiet = false;
+		Console.SetError (log);
+		try {
+			play ();
+		} finally {
+			Console.SetError (err);
+			Debug.quiet = true;
+		}
+		return log.ToString ();
+	}
+
 	// Swipes from the waiting ball up the screen, dx pixels sideways; false when no ball is shown.
 	public static bool Throw (float dx = 0)
 	{

@@ -384,11 +384,7 @@ public class LaneTests
 	public void SpaceLaneMovesItsFloorFirstThenSkinsEachBallAndAsksForAds ()
 	{
 		Game.Start ("MainScreen");
-		var log = new System.IO.StringWriter ();
-		System.IO.TextWriter err = Console.Error;
-		Debug.quiet = false;
-		Console.SetError (log);
-		try {
+		string log = Game.Logged (() => {
 			EngineHost.Load ("BowlingSpace");
 			EngineHost.Wait (1);
 			MoveLowerFloorScript floor = Find ("LowerFloor").GetComponent<MoveLowerFloorScript> ();
@@ -406,12 +402,9 @@ public class LaneTests
 			Assert.True (Game.Throw ());
 			EngineHost.Wait (1);
 			Assert.Equal (Find ("Ball(Clone)").transform.position, Find ("ball_effect_2").transform.position);
-		} finally {
-			Console.SetError (err);
-			Debug.quiet = true;
-		}
-		Assert.Contains ("AdMobAndroid.requestInterstital", log.ToString ());
-		Assert.Contains ("AdMobAndroid.createBanner", log.ToString ());
+		});
+		Assert.Contains ("AdMobAndroid.requestInterstital", log);
+		Assert.Contains ("AdMobAndroid.createBanner", log);
 		NoExceptions ();
 	}
 

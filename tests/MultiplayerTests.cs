@@ -203,19 +203,12 @@ public class MultiplayerTests
 				if (System.Array.IndexOf (standing, pin) < 0)
 					set.Reduce (pin - 1);                                     // the rack the lane counts
 		Assert.True (Shown ("tapToPlayButton"));
-		var log = new System.IO.StringWriter ();
-		System.IO.TextWriter err = System.Console.Error;
-		Debug.quiet = false;
-		System.Console.SetError (log);
-		try {
+		string log = Game.Logged (() => {
 			EngineHost.Click ("tapToPlayButton");
 			EngineHost.Wait (0.5f);
-		} finally {
-			System.Console.SetError (err);
-			Debug.quiet = true;
-		}
+		});
 		if (standing.Length > 0)                             // the pick the lane logs
-			Assert.Contains ("Target pin: " + target + System.Environment.NewLine, log.ToString ());
+			Assert.Contains ("Target pin: " + target + System.Environment.NewLine, log);
 		Transform ball = GameObject.Find ("Ball(Clone)").transform;
 		Vector3 v = ball.rigidbody.velocity;
 		Vector3 aim = set.getPinLoc (target);
