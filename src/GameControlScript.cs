@@ -214,6 +214,8 @@ public class GameControlScript : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (curScreen == CurrentScreen.PlayerScreen && backToMenu.transform.position != backToMenuShowPos) {
 				backToMenuButtonPressed (null);
+			} else if (curScreen == CurrentScreen.PlayerScreen) {
+				backFromQuitToMenu ();
 			} else if (curScreen == CurrentScreen.HelpScreen) {
 				backFromHelp ();
 			} else if (curScreen == CurrentScreen.BallScreen) {
@@ -310,9 +312,10 @@ public class GameControlScript : MonoBehaviour
 		showPauseButton (false);
 		// Remembers whether tap-to-play was visible before hiding, so Resume can restore it in
 		// multiplayer. Calling HideAll twice in a row would lose that, since the first call already
-		// set the flag to false, so Escape leaves an open quit dialog as it is.
+		// set the flag to false, so a second Escape closes an open quit dialog instead. The table
+		// is moved off without touching hideTable, so Resume brings it back if it was showing.
 		hideContinue = tapToPlayButton_shown?false:true ;
-		hideScoreTable (true, false);
+		scoreDisplay.transform.position = scoreDisplayHidePos;
 		showTapToPlayButton (false);
 	}
 

@@ -107,11 +107,18 @@ public class MultiplayerTests
 		BaseBowlingScript lane = GameObject.Find ("BowlingFun").GetComponent<BaseBowlingScript> ();
 		float hidden = X ("optionMenu");
 
-		// Escape twice on the playing screen asks once; no gives back the tap to play.
-		EngineHost.Key (KeyCode.Escape);
+		// Escape on the playing screen asks, a second Escape closes the question as no does, and
+		// the table and the tap to play come back, as after settings.
+		float table = GameObject.Find ("scoreDisplay").transform.position.y;
 		EngineHost.Key (KeyCode.Escape);
 		Assert.True (Shown ("backToMenu"));
-		EngineHost.Click ("noButton");
+		EngineHost.Key (KeyCode.Escape);
+		Assert.False (Shown ("backToMenu"));
+		Assert.Equal (table, GameObject.Find ("scoreDisplay").transform.position.y);
+		EngineHost.Click ("pauseButton");
+		EngineHost.Click ("settingButton");
+		EngineHost.Key (KeyCode.Escape);
+		Assert.Equal (table, GameObject.Find ("scoreDisplay").transform.position.y);
 		Tap ();
 
 		EngineHost.Click ("pauseButton");
