@@ -190,21 +190,23 @@ public class MultiplayerTests
 		Assert.Empty (EngineHost.Exceptions);
 	}
 
-	// The computer aims at the pin its pattern table picks for the pins left, matching whole pin
-	// numbers (the lane logs its pick): the ball's line, from the start to the rack, ends within the
+	// On the fun and space lanes the computer aims at the pin its pattern table picks for the pins
+	// left, matching whole pin numbers (the lane logs its pick): the ball's line, from the start to the rack, ends within the
 	// aim's jitter (one unit) of that pin.
 	[Theory]
-	[InlineData (Manager.CPUMode.HardToWin, new int[0], 1)]                   // full rack: head pin
-	[InlineData (Manager.CPUMode.Challenging, new[] { 7 }, 7)]
-	[InlineData (Manager.CPUMode.HardToWin, new[] { 10 }, 10)]
-	[InlineData (Manager.CPUMode.HardToWin, new[] { 1, 6 }, 3)]               // whole numbers: "10" is not pin 1
-	public void TheComputerAimsAtThePinItsTablePicks (Manager.CPUMode level, int[] standing, int target)
+	[InlineData (Manager.CPUMode.HardToWin, new int[0], 1, "BowlingFun")]     // full rack: head pin
+	[InlineData (Manager.CPUMode.Challenging, new[] { 7 }, 7, "BowlingFun")]
+	[InlineData (Manager.CPUMode.HardToWin, new[] { 10 }, 10, "BowlingFun")]
+	[InlineData (Manager.CPUMode.HardToWin, new[] { 1, 6 }, 3, "BowlingFun")] // whole numbers: "10" is not pin 1
+	[InlineData (Manager.CPUMode.HardToWin, new[] { 1, 6 }, 3, "BowlingSpace")]
+	public void TheComputerAimsAtThePinItsTablePicks (Manager.CPUMode level, int[] standing, int target, string lane)
 	{
-		Open ("BowlingFun", ScoreCalc.PlayerMode.CPUMode, level);
+		Open (lane, ScoreCalc.PlayerMode.CPUMode, level);
 		Bowl ();
 		Bowl ();
 		EngineHost.Wait (2);                                 // the computer's rack is in
-		BowlingSetFunScript set = GameObject.Find ("Pins").GetComponent<BowlingSetFunScript> ();
+		GameObject rack = GameObject.Find ("Pins");
+		dynamic set = lane == "BowlingFun" ? rack.GetComponent<BowlingSetFunScript> () : rack.GetComponent<BowlingSetScript> ();
 		if (standing.Length > 0)
 			for (int pin = 1; pin <= 10; pin++)
 				if (System.Array.IndexOf (standing, pin) < 0)
