@@ -395,6 +395,7 @@ public class BowlingScript : BaseBowlingScript
 		GUILayout.Space (20 * s_scale);
 
 		if (GUILayout.Button ("Menu", GUI.skin.FindStyle ("GlossyButtonBrown"))) {
+			Time.timeScale = 1;
 			Application.LoadLevel ("MainScreen");
 		}
 		
@@ -751,7 +752,7 @@ public class BowlingScript : BaseBowlingScript
 			else
 				GUI.skin = guiSkin_small;
 			
-			GUI.Window (2, endGameMenuRect, doEndGameMenu, "", GUI.skin.GetStyle ("BrownWindow"));
+			endGameMenuRect = GUI.Window (2, endGameMenuRect, doEndGameMenu, "", GUI.skin.GetStyle ("BrownWindow"));
 			
 		} 
 		
@@ -762,11 +763,11 @@ public class BowlingScript : BaseBowlingScript
 			else
 				GUI.skin = guiSkin_small;
 			
-			// While the options window is open, game time is frozen. The Instructions and Back
-			// buttons in doOptionMenu set it back to 1.
+			// While the options window is open, game time is frozen. The Instructions, Back and
+			// Menu buttons in doOptionMenu set it back to 1.
 			Time.timeScale = 0;
 			
-			GUI.Window (4, optionMenuRect, doOptionMenu, "", GUI.skin.GetStyle ("BrownWindow"));
+			optionMenuRect = GUI.Window (4, optionMenuRect, doOptionMenu, "", GUI.skin.GetStyle ("BrownWindow"));
 		}
 		
 		if (show_tutorial) {
