@@ -116,7 +116,7 @@ public class InfoScreenScript : ObjWithButtons {
 			
 			// Drawn every OnGUI frame while the flag is set; Yes or No clears it and hides the
 			// window.
-			GUI.Window(2,confirmResetDataRect, doConfirmResetData,string.Empty,GUI.skin.GetStyle("BrownWindow"));
+			confirmResetDataRect = GUI.Window(2,confirmResetDataRect, doConfirmResetData,string.Empty,GUI.skin.GetStyle("BrownWindow"));
 			
 			
 		}

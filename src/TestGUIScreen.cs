@@ -26,7 +26,7 @@ public class TestGUIScreen : MonoBehaviour {
     	
     	// Redrawn on every OnGUI pass; window id 2 keeps Unity's drag state and focus tied to this
     	// one window between frames.
-    	GUI.Window(2,endGameMenuRect,doEndGameMenu,string.Empty,GUI.skin.GetStyle("BrownWindow"));  
+    	endGameMenuRect = GUI.Window(2,endGameMenuRect,doEndGameMenu,string.Empty,GUI.skin.GetStyle("BrownWindow"));  
             
        	
     }
