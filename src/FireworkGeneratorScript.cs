@@ -149,8 +149,8 @@ public class FireworkGeneratorScript : MonoBehaviour {
 		if( timeCounter > trigger && Time.time < startTimeCount + fireworkDuration )
 		{
 
-			// The float is cut to an int below, so the result is an index in 0..firework_type-1.
-			rndNr = Random.Range(0f, firework_type);
+			// The int range leaves out its maximum, so the result is an index in 0..firework_type-1.
+			rndNr = Random.Range(0, firework_type);
 			
 			x_cur = transform.position.x + Random.Range(0.0f, xWidth) - (xWidth * 0.5f);
 			y_cur = transform.position.y + Random.Range(0.0f, yWidth) - (yWidth * 0.5f);
@@ -183,8 +183,8 @@ public class FireworkGeneratorScript : MonoBehaviour {
 			
 			// The next gap is random, from 0.5 to 1.5 times fire_interval; timeCounter keeps the
 			// leftover time.
-			trigger = Random.Range(fire_interval * 0.5f, fire_interval * 1.5f);
 			timeCounter -= trigger;
+			trigger = Random.Range(fire_interval * 0.5f, fire_interval * 1.5f);
 						
 			effectCounter++;
 		}
