@@ -70,10 +70,10 @@ public class FlickRolling : MonoBehaviour {
 		// As a fallback, 80 frames after a throw the far camera is turned on, even if the ball has
 		// not reached the z limit.
 		if( Time.frameCount - frameCnt > 80 && frameCnt > 0){
+			frameCnt = 0;
 			if( !destCamera ){
 				return;
 			}
-			frameCnt = 0;
 			destCamera.active = true;
 			mainCamera.active = false;
 		}
