@@ -191,8 +191,8 @@ public class MultiplayerTests
 	}
 
 	// On the fun and space lanes the computer aims at the pin its pattern table picks for the pins
-	// left, matching whole pin numbers (the lane logs its pick): the ball's line, from the start to the rack, ends within the
-	// aim's jitter (one unit) of that pin.
+	// left, matching whole pin numbers (the lane logs its pick): the ball's line, from the start to
+	// the rack, ends within the aim's jitter (one unit) of that pin.
 	[Theory]
 	[InlineData (Manager.CPUMode.HardToWin, new int[0], 1, "BowlingFun")]     // full rack: head pin
 	[InlineData (Manager.CPUMode.Challenging, new[] { 7 }, 7, "BowlingFun")]
