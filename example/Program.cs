@@ -1,6 +1,6 @@
 // The host: starts at scene 0 as the game does, then loads the scene named on the command line, if
-// any; reads commands, one a line, from standard input and prints what each did. See DESIGN.md,
-// "The host: example/".
+// any; reads commands, one a line, from standard input and prints what each did. The README
+// lists the commands.
 using System;
 using System.Globalization;
 using UnityEngine;

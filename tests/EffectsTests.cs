@@ -1,5 +1,5 @@
-// Issue 7: the effects, 3D buttons, tutorials and prototype screens, each tried in its scene as a
-// player would, through the host's input.
+// The effects, 3D buttons, tutorials and prototype screens, each tried in its scene as a player
+// would, through the host's input.
 using UnityEngine;
 using Xunit;
 

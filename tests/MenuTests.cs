@@ -1,4 +1,4 @@
-// The menus and the settings that last (issue 6): MainScreen, InfoScreen, MainMenu with its game
+// The menus and the settings that last: MainScreen, InfoScreen, MainMenu with its game
 // mode, settings and shop panels, SelectLocation, and a restart over the same PlayerPrefs file.
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
-// Issue 5: multi-player turns and results, the computer opponent and the in-game pause menu, played
-// through the scenes and the host-facing stand-in; plus the rules they rest on.
+// Multi-player turns and results, the computer opponent and the in-game pause menu, played through
+// the scenes and the host-facing stand-in; plus the rules they rest on.
 using UnityEngine;
 using Xunit;
 using Player = ScoreCalc.playerClass;
