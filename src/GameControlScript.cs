@@ -180,7 +180,6 @@ public class GameControlScript : MonoBehaviour
 		// reordering would store the hidden position as the show position.
 		helpShowPos = help.transform.position ;
 
-		commonHidePos = commonHidePos ;
 		commonHidePos.x = -200;	// Set x is -200 to move things out of screen.
 
 		// Put all things in their right position for starting the game
