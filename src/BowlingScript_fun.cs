@@ -491,10 +491,10 @@ public class BowlingScript_fun : BaseBowlingScript
 
   public override bool isStrike(){
     if (currentPlayer != null && currentPlayer.isEndGame) {
-      // Frame numbers here are 0-based indexes into Scores. After a frame is closed, frameNumber
-      // already points at the next frame, so the check looks at frameNumber - 1.
       return currentPlayer.Scores [currentPlayer.frameNumber].isStrike;
     }else if (currentPlayer != null && currentPlayer.frameNumber > 0 && currentPlayer.needNewFrame && currentPlayer.Scores [currentPlayer.frameNumber - 1].firstBall == 0) {
+      // Frame numbers here are 0-based indexes into Scores. After a frame is closed, frameNumber
+      // already points at the next frame, so the check looks at frameNumber - 1.
       return currentPlayer.Scores [currentPlayer.frameNumber - 1].isStrike;
     } else {
       return false;
@@ -1191,8 +1191,8 @@ public class BowlingScript_fun : BaseBowlingScript
   }
 
   /// <summary>
-  /// The pins' physics is turned back on before the ball becomes dynamic. Backspin torque grows
-  /// with the throw force. prevBallLoc and startCountReset are reset for each throw.
+  /// The pins' physics is turned back on before the ball becomes dynamic. Forward spin torque
+  /// grows with the throw force. prevBallLoc and startCountReset are reset for each throw.
   /// </summary>
   void throwBall ()
   {

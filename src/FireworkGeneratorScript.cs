@@ -189,7 +189,7 @@ public class FireworkGeneratorScript : MonoBehaviour {
 			effectCounter++;
 		}
 
-		// The end screen is shown once, after the duration ends, even if bowlingScript is missing.
+		// Runs once after the duration ends; the end screen is shown only when bowlingScript is set.
 		if( Time.time > startTimeCount + fireworkDuration && !showEndGame ){
 
 			if (bowlingScript != null) {

@@ -77,8 +77,8 @@ public class GameControlScript : MonoBehaviour
 	private bool isHideOption = true;
 	private bool hideContinue = true;
 	/// <summary>
-	/// Starts true so that HideAll in Start leaves hideContinue false and the tap-to-play button
-	/// can come back after Resume.
+	/// Starts true because the button starts on screen, so the first HideAll leaves hideContinue
+	/// false and the tap-to-play button can come back after Resume.
 	/// </summary>
 	private bool tapToPlayButton_shown = true;
 	private vp_Timer.Handle m_scoreTableTimer = new vp_Timer.Handle();

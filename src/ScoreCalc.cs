@@ -73,8 +73,8 @@ public class ScoreCalc {
 	switchplayerClass playerSwitcher;
 	
 	/// <summary>
-	/// SetManager must be called before SetPlayerMode or SetPlayerNName, since those call manager
-	/// directly.
+	/// SetManager must be called before SetPlayerMode or SetPlayer1Name to SetPlayer4Name, since
+	/// those call manager directly.
 	/// </summary>
 	public ScoreCalc()
 	{
