@@ -1076,7 +1076,7 @@ public class BowlingScript : BaseBowlingScript
 			hasThrow = false;
 			
 			// Materials are used in turn, wrapping back to index 0 after the last one.
-			materialIdx = (materialIdx += 1) % materials.Length;
+			materialIdx = (materialIdx + 1) % materials.Length;
 		}
 	}
 
@@ -1144,7 +1144,7 @@ public class BowlingScript : BaseBowlingScript
 					return;
 				}
 				
-				firstPoint = (Vector2)Input.mousePosition;
+				firstPoint = Input.mousePosition;
 				
 				startTime = Time.time;
 				
@@ -1154,7 +1154,7 @@ public class BowlingScript : BaseBowlingScript
 			}
 		} else if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Moved || Input.GetMouseButton (0)) {
 			//-----------on touch move------------//
-			Vector2 curPoint = (Vector2)Input.mousePosition;
+			Vector2 curPoint = Input.mousePosition;
 			
 			// if the vertical movement is longer than horizontal we treat it as a fliping move of the kick
 			if (Mathf.Abs (curPoint.y - firstPoint.y) < noActionDistance && 1f / yxAngleRatio * Mathf.Abs (curPoint.y - firstPoint.y) < Mathf.Abs (curPoint.x - firstPoint.x)) {

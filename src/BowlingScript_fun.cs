@@ -1026,7 +1026,7 @@ public class BowlingScript_fun : BaseBowlingScript
               if ((Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Moved)
                 || (Input.GetMouseButton (0))) 
               {
-                Vector2 curPos = (Vector2)Input.mousePosition;
+                Vector2 curPos = Input.mousePosition;
                  int sign = 1;
                 if (curPos.x < prevWipePoint.x){
                   sign = -1;
@@ -1037,7 +1037,7 @@ public class BowlingScript_fun : BaseBowlingScript
                   dir.x = limitXHorForce * sign;
                 }
                 gobj.rigidbody.AddForce(-dir * horizontalForce);
-                prevWipePoint = (Vector3)curPos;
+                prevWipePoint = curPos;
               }
             }
           }
@@ -1048,10 +1048,10 @@ public class BowlingScript_fun : BaseBowlingScript
     if (!isBegan) {
       if ((Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began)
         || (Input.GetMouseButtonDown (0))) {
-        if (!Hit ((Vector2)Input.mousePosition)) {
+        if (!Hit (Input.mousePosition)) {
           return;
         }
-        firstPoint = (Vector2)Input.mousePosition;
+        firstPoint = Input.mousePosition;
         startTime = Time.time;
         isBegan = true;
         prevPoint = firstPoint;
@@ -1063,7 +1063,7 @@ public class BowlingScript_fun : BaseBowlingScript
     } else {
       if ((Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Moved)
         || (Input.GetMouseButton (0))) {
-        Vector2 curPos = (Vector2)Input.mousePosition;
+        Vector2 curPos = Input.mousePosition;
         // check if distance is too short or too flat
         if (Mathf.Abs (curPos.y - firstPoint.y) < noActionDistance
           && ((1/yxAngleRatio) * Mathf.Abs(curPos.y - firstPoint.y) < Mathf.Abs (curPos.x - firstPoint.x))) {
@@ -1088,7 +1088,7 @@ public class BowlingScript_fun : BaseBowlingScript
     }
     if (isBegan) {
       if ((Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Ended) || (Input.GetMouseButtonUp (0))) {
-        lastPoint = (Vector2)Input.mousePosition;
+        lastPoint = Input.mousePosition;
         // check if distance is too short or too flat
         if (Mathf.Abs (lastPoint.y - firstPoint.y) < noActionDistance) {
           isBegan = false;
@@ -1220,13 +1220,13 @@ public class BowlingScript_fun : BaseBowlingScript
   /// </summary>
   bool Hit (Vector2 pos)
   {
-    if (UnityEngine.Camera.main == null) {
+    if (Camera.main == null) {
       return false;
     }
     
     if (mainCamera && mainCamera.gameObject.active) {
      
-      Ray ray = UnityEngine.Camera.main.ScreenPointToRay (pos);
+      Ray ray = Camera.main.ScreenPointToRay (pos);
       RaycastHit hit;
       
       if (Physics.Raycast (ray, out hit, 100)) {

@@ -20,7 +20,7 @@ public class PinSetSelectionScript : MonoBehaviour {
 		// Pins are initialised only when showing; hiding leaves them as they are.
 		if( !flag )
 		{
-			for( int i = 0; i < (int)(pins.GetLength(0)); i++ )
+			for( int i = 0; i < pins.GetLength(0); i++ )
 			{
 				pins[i].Init();
 			}

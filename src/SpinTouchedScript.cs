@@ -15,7 +15,7 @@ public class SpinTouchedScript : MonoBehaviour {
 		// && binds tighter than ||, so this reads as (touch began) or (mouse down).
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetMouseButtonDown(0)){
 			// Touches are also read through mousePosition here, which follows the first touch.
-			if (Hit((Vector2)Input.mousePosition)){
+			if (Hit(Input.mousePosition)){
 				return;
 			}
 		}
