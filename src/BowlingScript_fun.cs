@@ -637,32 +637,32 @@ public class BowlingScript_fun : BaseBowlingScript
       } else if (i == 10) {
         if (player.Scores [i - 1].isStrike) {
           if (player.Scores [i].isStrike) {
-            key = "cell_" + 10 + "_2";
+            key = "cell_" + maxFrame + "_2";
             scoreDisplayScript.SetCellValue (key, "X");
           } else if (player.Scores [i].isSpare) {
-            key = "cell_" + 10 + "_2";
+            key = "cell_" + maxFrame + "_2";
             if (player.Scores [i].firstBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
             } else {
               scoreDisplayScript.SetCellValue (key, "-");
             }
-            key = "cell_" + 10 + "_3";
+            key = "cell_" + maxFrame + "_3";
             scoreDisplayScript.SetCellValue (key, "/");
           } else if (player.Scores [i].scores == -1 && !player.isFirstBall) {
-            key = "cell_" + 10 + "_2";
+            key = "cell_" + maxFrame + "_2";
             if (player.Scores [i].firstBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
             } else {
               scoreDisplayScript.SetCellValue (key, "-");
             }
           } else if (player.Scores [i].scores != -1) {
-            key = "cell_" + 10 + "_2";
+            key = "cell_" + maxFrame + "_2";
             if (player.Scores [i].firstBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
             } else {
               scoreDisplayScript.SetCellValue (key, "-");
             }
-            key = "cell_" + 10 + "_3";
+            key = "cell_" + maxFrame + "_3";
             if (player.Scores [i].secondBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].secondBall);
             } else {
@@ -671,10 +671,10 @@ public class BowlingScript_fun : BaseBowlingScript
           }
         } else if (player.Scores [i - 1].isSpare) {
           if (player.Scores [i].isStrike) {
-            key = "cell_" + 10 + "_3";
+            key = "cell_" + maxFrame + "_3";
             scoreDisplayScript.SetCellValue (key, "X");
           } else if (!player.isFirstBall) {
-            key = "cell_" + 10 + "_3";
+            key = "cell_" + maxFrame + "_3";
             if (player.Scores [i].firstBall != 0) {
               scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
             } else {
@@ -684,10 +684,10 @@ public class BowlingScript_fun : BaseBowlingScript
         }
       } else if (i == 11) {
         if (player.Scores [i].isStrike) {
-          key = "cell_" + 10 + "_3";
+          key = "cell_" + maxFrame + "_3";
           scoreDisplayScript.SetCellValue (key, "X");
         } else if (!player.isFirstBall) {
-          key = "cell_" + 10 + "_3";
+          key = "cell_" + maxFrame + "_3";
           if (player.Scores [i].firstBall != 0) {
             scoreDisplayScript.SetCellValue (key, string.Empty + player.Scores [i].firstBall);
           } else {
@@ -731,7 +731,7 @@ public class BowlingScript_fun : BaseBowlingScript
       }
       // Every frame with a known score adds its value here; the bonus-ball indexes 10 and 11 are
       // already counted in frame 10.
-      if (player.Scores [i].scores != -1 && i < 10) {
+      if (player.Scores [i].scores != -1 && i < maxFrame) {
         player.totalScore += player.Scores [i].scores;
       }
     }

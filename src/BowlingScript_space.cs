@@ -752,32 +752,32 @@ public class BowlingScript_space : BaseBowlingScript
 			} else if (k == 10) {
 				if (player.Scores[k-1].isStrike) {
 					if (player.Scores[k].isStrike) {
-						cellId = "cell_"+10+"_2";
+						cellId = "cell_"+maxFrame+"_2";
 						scoreDisplayScript.SetCellValue(cellId, "X");
 					} else if (player.Scores[k].isSpare) {
-						cellId = "cell_"+10+"_2";
+						cellId = "cell_"+maxFrame+"_2";
 						if( player.Scores[k].firstBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
 						} else {
 							scoreDisplayScript.SetCellValue(cellId, "-");
 						}
-						cellId = "cell_"+10+"_3";
+						cellId = "cell_"+maxFrame+"_3";
 						scoreDisplayScript.SetCellValue(cellId, "/");
 					} else if (player.Scores[k].scores == -1 && !player.isFirstBall) {
-						cellId = "cell_"+10+"_2";
+						cellId = "cell_"+maxFrame+"_2";
 						if( player.Scores[k].firstBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
 						} else {
 							scoreDisplayScript.SetCellValue(cellId, "-");
 						}
 					} else if (player.Scores[k].scores != -1) {
-						cellId = "cell_"+10+"_2";
+						cellId = "cell_"+maxFrame+"_2";
 						if( player.Scores[k].firstBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
 						} else {
 							scoreDisplayScript.SetCellValue(cellId, "-");
 						}
-						cellId = "cell_"+10+"_3";
+						cellId = "cell_"+maxFrame+"_3";
 						if( player.Scores[k].secondBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].secondBall);
 						} else {
@@ -786,11 +786,11 @@ public class BowlingScript_space : BaseBowlingScript
 					}
 				} else if (player.Scores[k-1].isSpare) {
 					if (player.Scores[k].isStrike) {
-						cellId = "cell_"+10+"_3";
+						cellId = "cell_"+maxFrame+"_3";
 						scoreDisplayScript.SetCellValue(cellId, "X");
 					} else {
 						if (!player.isFirstBall) {
-							cellId = "cell_"+10+"_3";
+							cellId = "cell_"+maxFrame+"_3";
 							if( player.Scores[k].firstBall != 0) {
 								scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
 							} else {
@@ -801,11 +801,11 @@ public class BowlingScript_space : BaseBowlingScript
 				}
 			} else if (k == 11) {
 				if (player.Scores[k].isStrike) {
-					cellId = "cell_"+10+"_3";
+					cellId = "cell_"+maxFrame+"_3";
 					scoreDisplayScript.SetCellValue(cellId, "X");
 				} else {
 					if (!player.isFirstBall) {
-						cellId = "cell_"+10+"_3";
+						cellId = "cell_"+maxFrame+"_3";
 						if( player.Scores[k].firstBall != 0) {
 							scoreDisplayScript.SetCellValue(cellId, string.Empty+player.Scores[k].firstBall);
 						} else {
@@ -851,7 +851,7 @@ public class BowlingScript_space : BaseBowlingScript
 				}
 			}
 			
-			if (player.Scores[k].scores != -1 && k < 10) {
+			if (player.Scores[k].scores != -1 && k < maxFrame) {
 				player.totalScore += player.Scores[k].scores;
 			}
 		}
