@@ -743,8 +743,6 @@ public class BowlingScript : BaseBowlingScript
 			needNewFrame = false;
 		}
 		
-		string ball_left = "" + bowlingSet.Count;
-		
 		if (isEndGame)
 		{
 			if (s_scale == 1)

@@ -11,8 +11,6 @@ public class CommonButton : MonoBehaviour {
 
 	public Transform target;
 
-	public CommonButton() {}
-
 	public void DoAction () {
 
 	}

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class CommonScript : MonoBehaviour {
 
-	public CommonScript() {}
-
 	public static void showGroupObject(bool shown, Transform aGroup){
 		// Recurses first, so every level below is set before its parent.
 		foreach ( Transform t in aGroup){

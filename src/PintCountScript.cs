@@ -19,8 +19,7 @@ public class PintCountScript : MonoBehaviour {
 	public void Show(int pin_fallen)
 	{
 		// Concatenating with an empty string turns the count into text.
-		string curLabel = "" + pin_fallen;
-		label.text = curLabel;
+		label.text = "" + pin_fallen;
 		
 		// Grows the group, then the oncomplete callback on this object starts the shrink.
 		iTween.ScaleTo(countGroup, iTween.Hash( "scale", scaleToSize, "time", scaleToTime, "oncompletetarget", gameObject, "oncomplete", "scaleUpToFunc"));

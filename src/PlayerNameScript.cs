@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class PlayerNameScript : MonoBehaviour {
 	
-	public PlayerNameScript() {}
-	
 	// Use this for initialization
 	void Start () {
 		

@@ -18,8 +18,7 @@ public class StrikeNamesScript : MonoBehaviour {
 	
 	public void Show(string name)
 	{
-		string curLabel = name;
-		label.text = curLabel;
+		label.text = name;
 		
 		iTween.ScaleTo(countGroup, iTween.Hash( "scale", scaleToSize, "time", scaleToTime, "oncompletetarget", gameObject, "oncomplete", "scaleUpToFunc"));
 	}
