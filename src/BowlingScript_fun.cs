@@ -157,8 +157,8 @@ public class BowlingScript_fun : BaseBowlingScript
       int cnt = 0;
       for (int i = 0 ; i < 10 ; i ++){
         if (pins[i] == 1){
-          string temp = string.Empty + (i + 1);
-          if (("," + pattern + ",").Contains("," + temp + ",")){
+          string pinStr = string.Empty + (i + 1);
+          if (("," + pattern + ",").Contains("," + pinStr + ",")){
             cnt += 1;
           }
         }
@@ -387,8 +387,8 @@ public class BowlingScript_fun : BaseBowlingScript
     }
     // Example: a pin 2 units across and 20 units along from the start gives atan(0.1) ≈ 5.7
     // degrees, so the method returns about 84.3.
-    float range = (pinLoc.x - posCPU.x) / (pinLoc.z - posCPU.z);
-    angle = Mathf.Atan (range) * Mathf.Rad2Deg;
+    float slope = (pinLoc.x - posCPU.x) / (pinLoc.z - posCPU.z);
+    angle = Mathf.Atan (slope) * Mathf.Rad2Deg;
     return 90 - angle;
   }
 
@@ -468,9 +468,9 @@ public class BowlingScript_fun : BaseBowlingScript
   /// </summary>
   public override void RefreshResult(){
     if (currentPlayer != null) {
-      int sum;
-      string txt;
-      scoreCalc.CalResult(currentPlayer, bowlingSet.Count, out sum, out txt);
+      int pinCount;
+      string combo;
+      scoreCalc.CalResult(currentPlayer, bowlingSet.Count, out pinCount, out combo);
       GetPinsLeft ();
       FillPinsTriangle ();
       if (!currentPlayer.needNewFrame) {
@@ -798,16 +798,16 @@ public class BowlingScript_fun : BaseBowlingScript
   /// </summary>
   private void SetNewBallSkin ()
   {
-    int tmpId = -1;
+    int foundIdx = -1;
     if (isBallExist && !needCreateBall && !hasThrow) {
       manager.GetBallMatIds (ballMaterialIds);
       for (int i = 0; i < ballMaterials.Length; i++) {
         if (ballMaterialIds [i] == 1) { 
-          tmpId = i; break;
+          foundIdx = i; break;
         }
       }     
-      if (tmpId != -1) {
-        materialIdx = tmpId;
+      if (foundIdx != -1) {
+        materialIdx = foundIdx;
         gobj.renderer.sharedMaterial = ballMaterials [materialIdx];
         materialIdx = materialIdx + 1;
         if (materialIdx >= ballMaterials.Length) {
@@ -954,9 +954,9 @@ public class BowlingScript_fun : BaseBowlingScript
   }
   private void shiftMainCamera(float delta)
   {
-    Vector3 tmp = mainCamera.transform.position;
-    tmp.x += 0.5f * delta;
-    mainCamera.transform.position = tmp;
+    Vector3 newCameraLoc = mainCamera.transform.position;
+    newCameraLoc.x += 0.5f * delta;
+    mainCamera.transform.position = newCameraLoc;
   }
 
   /// <summary>
@@ -1171,7 +1171,7 @@ public class BowlingScript_fun : BaseBowlingScript
     if (manager.getCPUMode() == Manager.CPUMode.Easy){
       angle = (int)UnityEngine.Random.Range(cpuMinAngle, cpuMaxAngle);
     }else if (manager.getCPUMode() == Manager.CPUMode.Challenging){
-      int len = manager.GetScoreCalc().GetPlayerCPU().totalScore;
+      int totalScore = manager.GetScoreCalc().GetPlayerCPU().totalScore;
       bowlingSet.GetPinsExist(cpu_pins_left);
       angle = getAngle(getHitPinChallengingMode());
     }else{

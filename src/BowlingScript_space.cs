@@ -433,27 +433,27 @@ public class BowlingScript_space : BaseBowlingScript
 	/// that covers the most standing pins; on a tie the pattern listed earlier in cpuPattern wins.
 	/// </summary>
 	private int getHitPinChallengingMode() {
-		int matched = 0;
+		int maxCountMatched = 0;
 		int hitPin = 1;
 		
 		// if all pins are still standing, pick the pin number 1
-		bool found = true;
+		bool allPinsStanding = true;
 		for (int i=0;i<10;i++) {
 			if (cpu_pins_left[i] == 0) {
-				found = false;
+				allPinsStanding = false;
 				break;
 			}
 		}
-		if (found) {
+		if (allPinsStanding) {
 			return 1;
 		}
 		
 		foreach(CPUmatchedPattern a in cpuPattern) {
-			int mat = a.countMatched(cpu_pins_left);
+			int matched = a.countMatched(cpu_pins_left);
 			// Strictly greater, so a later pattern must cover more pins to replace an earlier one.
 			// Reordering cpuPattern changes which pin is aimed at.
-			if (mat > matched) {
-				matched = mat;
+			if (matched > maxCountMatched) {
+				maxCountMatched = matched;
 				hitPin = a.getHitPin();
 			}
 		}
@@ -467,25 +467,25 @@ public class BowlingScript_space : BaseBowlingScript
 	/// initCPUMode differs.
 	/// </summary>
 	private int getHitPinHardToWinMode() {
-		int matched = 0;
+		int maxCountMatched = 0;
 		int hitPin = 1;
 		
 		// if all pins are still standing, pick the pin number 1
-		bool found = true;
+		bool allPinsStanding = true;
 		for (int i=0;i<10;i++) {
 			if (cpu_pins_left[i] == 0) {
-				found = false;
+				allPinsStanding = false;
 				break;
 			}
 		}
-		if (found) {
+		if (allPinsStanding) {
 			return 1;
 		}
 		
 		foreach(CPUmatchedPattern a in cpuPattern) {
-			int mat = a.countMatched(cpu_pins_left);
-			if (mat > matched) {
-				matched = mat;
+			int matched = a.countMatched(cpu_pins_left);
+			if (matched > maxCountMatched) {
+				maxCountMatched = matched;
 				hitPin = a.getHitPin();
 			}
 		}
@@ -507,8 +507,8 @@ public class BowlingScript_space : BaseBowlingScript
 		}
 		// Example: a pin 2 units to the side and 20 units ahead (dz = -20) gives a ratio of -0.1.
 		// The arctangent is about -5.7 degrees, so the result is about 95.7.
-		float pinAngle = (pinLoc.x - ballLoc.x) / (pinLoc.z - ballLoc.z);
-		angle = Mathf.Atan(pinAngle) * Mathf.Rad2Deg;
+		float slope = (pinLoc.x - ballLoc.x) / (pinLoc.z - ballLoc.z);
+		angle = Mathf.Atan(slope) * Mathf.Rad2Deg;
 		return 90f - angle;
 	}
 	
@@ -1401,8 +1401,8 @@ public class BowlingScript_space : BaseBowlingScript
 				ySign * Mathf.Sin(Mathf.Deg2Rad * vertAngle),
 			-Mathf.Cos(Mathf.Deg2Rad * vertAngle));
 		
-		int r1 = UnityEngine.Random.Range(cpuMinForce, cpuMaxForce);
-		totalForce = r1;
+		int power = UnityEngine.Random.Range(cpuMinForce, cpuMaxForce);
+		totalForce = power;
 	}
 	
 	void  FixedUpdate()

@@ -184,14 +184,14 @@ public class BowlingSetFunScript : MonoBehaviour
 		}
 
 		// GetPinMatIds fills ten flags, one per skin; 1 means the skin is enabled.
-		int[] s_prefab_number = new int[10];
-		manager.GetPinMatIds(s_prefab_number);
+		int[] pinMaterialIds = new int[10];
+		manager.GetPinMatIds(pinMaterialIds);
 
 		// Walks forward from the current skin with wraparound to the first enabled one; eleven
 		// steps cover all ten skins. If none is enabled it stops one past its start, e.g. 3 ends
 		// at 4.
 		for(int i=0; i<11; i++) {
-			if(s_prefab_number[prefab_number] == 1) {
+			if(pinMaterialIds[prefab_number] == 1) {
 				break;
 			}
 			
@@ -248,18 +248,18 @@ public class BowlingSetFunScript : MonoBehaviour
 	public void SetNewPinSkin()
 	{
 		Manager manager = bowlingScript.GetManager();
-		int[] s_prefab_number = new int[10];
+		int[] pinMaterialIds = new int[10];
 		// Index of the first enabled skin, or -1 to keep the current one.
-		int redCount = -1;
-		manager.GetPinMatIds(s_prefab_number);
-		for (int i = 0; i < s_prefab_number.Length; i++) {
-			if (s_prefab_number[i] == 1) {
-				redCount = i;
+		int foundIdx = -1;
+		manager.GetPinMatIds(pinMaterialIds);
+		for (int i = 0; i < pinMaterialIds.Length; i++) {
+			if (pinMaterialIds[i] == 1) {
+				foundIdx = i;
 				break;
 			}
 		}
-		if (redCount != -1) {
-			prefab_number = redCount;
+		if (foundIdx != -1) {
+			prefab_number = foundIdx;
 		}
 		// Skins are chosen per set, so every standing pin gets the same main and collar materials.
 		for (int i = 0; i < s_max_ball; i++) {

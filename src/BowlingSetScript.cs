@@ -171,13 +171,13 @@ public class BowlingSetScript : MonoBehaviour
 			return;
 		}
 
-		int[] s_prefab_number = new int[10];
-		manager.GetPinMatIds(s_prefab_number);
+		int[] pinMaterialIds = new int[10];
+		manager.GetPinMatIds(pinMaterialIds);
 
 		// Searches forward with wraparound for the first enabled skin; with none enabled it ends
 		// one step past its start.
 		for(int i=0; i<11; i++) {
-			if(s_prefab_number[prefab_number] == 1) {
+			if(pinMaterialIds[prefab_number] == 1) {
 				break;
 			}
 			
@@ -234,18 +234,18 @@ public class BowlingSetScript : MonoBehaviour
 	public void SetNewPinSkin()
 	{
 		Manager manager = bowlingScript.GetManager();
-		int[] s_prefab_number = new int[10];
+		int[] pinMaterialIds = new int[10];
 		// First enabled skin index, or -1 to keep the current one.
-		int redCount = -1;
-		manager.GetPinMatIds(s_prefab_number);
-		for (int i = 0; i < s_prefab_number.Length; i++) {
-			if (s_prefab_number[i] == 1) {
-				redCount = i;
+		int foundIdx = -1;
+		manager.GetPinMatIds(pinMaterialIds);
+		for (int i = 0; i < pinMaterialIds.Length; i++) {
+			if (pinMaterialIds[i] == 1) {
+				foundIdx = i;
 				break;
 			}
 		}
-		if (redCount != -1) {
-			prefab_number = redCount;
+		if (foundIdx != -1) {
+			prefab_number = foundIdx;
 		}
 		for (int i = 0; i < 10; i++) {
 			if(Pins[i].isExist == true) {

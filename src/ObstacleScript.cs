@@ -8,7 +8,7 @@ public class ObstacleScript : MonoBehaviour
 	/// <summary>
 	/// Pivot point in world space that the obstacle orbits.
 	/// </summary>
-	private Vector3 vec=new Vector3(0.0f,12.0f,0.0f);
+	private Vector3 pivot=new Vector3(0.0f,12.0f,0.0f);
 	
 	// Use this for initialization
 	void Start ()
@@ -20,6 +20,6 @@ public class ObstacleScript : MonoBehaviour
 	void Update ()
 	{
 		// Scaling by deltaTime makes angleSpeed degrees per second, whatever the frame rate.
-		transform.RotateAround (vec, Vector3.forward, angleSpeed*Time.deltaTime);
+		transform.RotateAround (pivot, Vector3.forward, angleSpeed*Time.deltaTime);
 	}
 }
